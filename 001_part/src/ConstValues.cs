@@ -75,3 +75,108 @@ public enum TUTORIAL_STATE
 	FAILD,
 	FINISH,
 }
+
+/// <summary>
+/// Starts at 1 in the order of RoleLogic's HeroTypeNameArr.
+/// </summary>
+public enum RoleType
+{
+	MAN_HERO = 1,
+	GIRL_HERO,
+	GIRL_DANCER,
+	MAN_MAGICIAN,
+	DEMON_HERO,
+	ROBOT_HERO,
+}
+
+public enum RoleSkill
+{
+	ROLE_LIFE = 1,
+	ROLE_POWER,
+	ROLE_SOUL,
+}
+
+public enum AttackLevel
+{
+	Level_None = 0,
+	Level_One,
+	Level_Two,
+}
+
+public enum DEATH_TYPE
+{
+	BURN,
+	BLOCK,
+	MONSTER,
+}
+
+/// <summary>
+/// In the order of the shop's _invoke_item_upgrade1..5; indexes Common.ITEM_KEY_NAME.
+/// </summary>
+public enum Item_Type
+{
+	Item_Magnet = 0,
+	Item_Dash,
+	Item_Treasure,
+	Item_Multi,
+	Item_Spin,
+}
+
+public enum BlockID
+{
+	BLOCK_FireWall,
+	BLOCK_Tree,
+	BLOCK_FallTree,
+	BLOCK_Skull,
+	BLOCK_VINE,
+	BLOCK_CRYSTAL,
+}
+
+public enum CoinListID
+{
+	COINLIST_ID_01,
+	COINLIST_ID_02,
+	COINLIST_ID_03,
+}
+
+public enum CoinListType
+{
+	COINLIST_STRAIGHT,
+	COINLIST_CURVE,
+}
+
+public enum OrnamentID
+{
+	ORNAMENT_01,
+}
+
+public enum CoinState
+{
+	Coin_Wait,
+	Coin_Sorb,
+}
+
+public enum JewelState
+{
+	Jewel_Wait,
+	Jewel_Sorb,
+}
+
+public enum EFFECT_TYPE
+{
+	EFFECT_PICK,
+	EFFECT_DOOR_BROKEN,
+	EFFECT_REVIVE,
+}
+
+public enum RoadShapeType
+{
+	ROAD_WALL,
+	ROAD_HIGH,
+	ROAD_LOW,
+}
+
+public enum RoadHardLevel
+{
+	ROAD_SIMPLE,
+}

@@ -537,7 +537,7 @@ public partial class GameUIController : MonoBehaviour {
         UpdateItemCanBuyNum();
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         TalkingDataGA.OnEnd();
     }
@@ -1989,6 +1989,10 @@ public partial class GameUIController : MonoBehaviour {
             m_BtnHeroEquip[index].renderer.enabled = false;
             SetBtnCollider(m_BtnHeroEquip[index], false);
         }
+    }
+
+    void SetBtnCollider(GameObject btn, bool able) {
+        btn.collider.enabled = able;
     }
 
     public void _invoke_role1_unlock() {

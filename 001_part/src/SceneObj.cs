@@ -11,24 +11,6 @@ public enum SceneObj_Base_Type
     OBJ_CRYSTAL,
 }
 
-//对象的ID
-public enum SceneObj_ID
-{
-    TREE_SMALL_1,
-    TREE_MIDDLE_1,
-    TREE_LARGE_1,
-    TREE_LARGE_2,
-    TREE_LARGE_3,
-    STONE_SMALL_1,
-    STONE_MIDDLE_1,
-    STONE_LARGE_1,
-    STONE_LARGE_2,
-    TORCH_SMALL_1,
-    TORCH_MIDDLE_1,
-    BIRD_1,
-    CRYSTAL_1,
-}
-
 /// <summary>
 /// A scenery set made of m_Num parts; the i-th entry of each array describes the same part.
 /// </summary>

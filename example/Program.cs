@@ -1,0 +1,127 @@
+// The start: does what Unity does for the scene. It builds the scene, wakes it, draws the first
+// frame, then reads commands from standard input, one a line (see README.md).
+using System;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Host
+{
+    public static void Main()
+    {
+        Start();
+        string line;
+        while (!Application.HasQuit && (line = Console.ReadLine()) != null)
+        {
+            Execute(line);
+        }
+    }
+
+    public static void Start()
+    {
+        Scene.Build();
+        PlayerLoop.Load();
+        PlayerLoop.Frame();
+    }
+
+    public static void Execute(string line)
+    {
+        string[] words = line.Trim().Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        string arg = words.Length > 1 ? words[1] : string.Empty;
+        switch (words[0])
+        {
+            case "tap":
+                UIButton button = FindButton(arg);
+                if (button == null)
+                {
+                    Console.WriteLine("no button " + arg);
+                    return;
+                }
+                button.Tap();
+                PlayerLoop.Frame();
+                break;
+            case "touch":
+                Input.Tap();
+                PlayerLoop.Frame();
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                PlayerLoop.Frame();
+                break;
+            case "focus":
+                PlayerLoop.Broadcast("OnApplicationFocus", bool.Parse(arg));
+                PlayerLoop.Frame();
+                break;
+            case "type":
+                GameObject field = GameObject.Find(arg);
+                if (field == null || field.GetComponent<SpriteText>() == null)
+                {
+                    Console.WriteLine("no text field " + arg);
+                    return;
+                }
+                field.GetComponent<SpriteText>().Text = words.Length > 2 ? words[2] : string.Empty;
+                break;
+            case "wait":
+                PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                Console.Write(Show());
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("unknown command " + words[0]);
+                break;
+        }
+    }
+
+    // A button of the scene by its name, or the one that invokes this method.
+    static UIButton FindButton(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go != null && go.GetComponent<UIButton>() != null) return go.GetComponent<UIButton>();
+        foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
+        {
+            if (b.methodToInvoke == name) return b;
+        }
+        return null;
+    }
+
+    // The screen, as lines: the panel, the texts, the dialogs shown, and the hero.
+    public static string Show()
+    {
+        GameUIController ui = GameUIController.m_pIns;
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("panel " + ui.m_PanelManager.CurrentPanel.name);
+        foreach (FieldInfo f in typeof(GameUIController).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            object value = f.GetValue(ui);
+            SpriteText text = value as SpriteText;
+            if (text != null && text.Text != string.Empty) sb.AppendLine(f.Name + " = " + text.Text);
+            SpriteText[] texts = value as SpriteText[];
+            for (int i = 0; texts != null && i < texts.Length; i++)
+            {
+                if (texts[i].Text != string.Empty) sb.AppendLine(f.Name + "[" + i + "] = " + texts[i].Text);
+            }
+        }
+        foreach (FieldInfo f in typeof(GameUIController).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (!Scene.IsDialog(f.Name)) continue;
+            GameObject dialog = f.GetValue(ui) as GameObject;
+            if (dialog != null && dialog.activeInHierarchy) sb.AppendLine("open " + f.Name);
+            GameObject[] dialogs = f.GetValue(ui) as GameObject[];
+            for (int i = 0; dialogs != null && i < dialogs.Length; i++)
+            {
+                if (dialogs[i].activeInHierarchy) sb.AppendLine("open " + f.Name + "[" + i + "]");
+            }
+        }
+        int hp = 0;
+        foreach (GameObject blood in ui.m_Bloods) if (blood.renderer.enabled) hp++;
+        sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "hero distance={0:0.##} hp={1} fever={2:0.##} boss={3:0.##} dead={4} dash={5}",
+            ui.m_Distance, hp, ui.m_ProgressBar.Value, ui.m_DeathHurtingBar.Value, RoleControl.m_pIns.m_bDead, RoleControl.m_pIns.m_bDash));
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,130 @@
+// Stand-in for the Unity engine (UnityEngine): Resources, PlayerPrefs, Input, Screen,
+// Application and SystemInfo.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        internal static Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+
+        // The host puts its assets here, by the path the game loads them with.
+        public static void Register(string path, Object asset) { s_Assets[path] = asset; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Object asset;
+            return s_Assets.TryGetValue(path, out asset) && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
+        }
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static void UnloadUnusedAssets() { }
+    }
+
+    // Kept in a file, one "key<TAB>kind<TAB>value" a line, written on every change. The file is
+    // prefs.txt in the working directory, or the one the PREFS_FILE environment variable names.
+    public static class PlayerPrefs
+    {
+        static string s_Path;
+        static Dictionary<string, string> s_Values;
+
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("PREFS_FILE") ?? "prefs.txt";
+                if (s_Values == null || path != s_Path)
+                {
+                    s_Path = path;
+                    s_Values = new Dictionary<string, string>();
+                    if (File.Exists(path))
+                    {
+                        foreach (string line in File.ReadAllLines(path))
+                        {
+                            int tab = line.IndexOf('\t');
+                            if (tab > 0) s_Values[line.Substring(0, tab)] = line.Substring(tab + 1);
+                        }
+                    }
+                }
+                return s_Values;
+            }
+        }
+
+        static string Get(string key, string kind)
+        {
+            string v;
+            return Values.TryGetValue(key, out v) && v.StartsWith(kind + "\t") ? v.Substring(kind.Length + 1) : null;
+        }
+
+        static void Set(string key, string kind, string value)
+        {
+            Values[key] = kind + "\t" + value.Replace("\t", " ").Replace("\n", " ");
+            Save();
+        }
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            string v = Get(key, "int");
+            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
+        }
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            string v = Get(key, "float");
+            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
+        }
+        public static string GetString(string key, string defaultValue = "")
+        {
+            return Get(key, "string") ?? defaultValue;
+        }
+        public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
+        public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
+        public static void SetString(string key, string value) { Set(key, "string", value); }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            Save();
+        }
+        public static void Save()
+        {
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, string> pair in Values) lines.Add(pair.Key + "\t" + pair.Value);
+            File.WriteAllLines(s_Path, lines);
+        }
+    }
+
+    public enum KeyCode { None = 0, Escape = 27 }
+
+    public static class Input
+    {
+        internal static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+        internal static bool s_Tap;
+        public static bool multiTouchEnabled;
+
+        // The host presses for one frame.
+        public static void PressKey(KeyCode key) { s_KeysDown.Add(key); }
+        public static void Tap() { s_Tap = true; }
+
+        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Tap; }
+    }
+
+    public static class Screen
+    {
+        public static int sleepTimeout;
+    }
+
+    public static class Application
+    {
+        public static bool HasQuit { get; internal set; }
+        public static void Quit() { HasQuit = true; }
+        public static void OpenURL(string url) { Console.WriteLine("open " + url); }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
+    }
+}
