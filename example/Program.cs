@@ -56,12 +56,19 @@ public static class Host
                 break;
             case "type":
                 GameObject field = GameObject.Find(arg);
-                if (field == null || field.GetComponent<SpriteText>() == null)
+                string text = words.Length > 2 ? words[2] : string.Empty;
+                if (field != null && field.GetComponent<UISlider>() != null)
+                {
+                    field.GetComponent<UISlider>().Slide(float.Parse(text, CultureInfo.InvariantCulture));
+                }
+                else if (field != null && field.GetComponent<SpriteText>() != null)
+                {
+                    field.GetComponent<SpriteText>().Text = text;
+                }
+                else
                 {
                     Console.WriteLine("no text field " + arg);
-                    return;
                 }
-                field.GetComponent<SpriteText>().Text = words.Length > 2 ? words[2] : string.Empty;
                 break;
             case "wait":
                 PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -90,7 +97,12 @@ public static class Host
         return null;
     }
 
-    // The screen, as lines: the panel, the texts, the dialogs shown, and the hero.
+    static bool OnScreen(SpriteText text)
+    {
+        return text != null && text.Text != string.Empty && text.gameObject.activeInHierarchy && text.renderer.enabled;
+    }
+
+    // The screen, as lines: the panel, the texts shown, the dialogs shown, and the hero.
     public static string Show()
     {
         GameUIController ui = GameUIController.m_pIns;
@@ -100,11 +112,11 @@ public static class Host
         {
             object value = f.GetValue(ui);
             SpriteText text = value as SpriteText;
-            if (text != null && text.Text != string.Empty) sb.AppendLine(f.Name + " = " + text.Text);
+            if (OnScreen(text)) sb.AppendLine(f.Name + " = " + text.Text);
             SpriteText[] texts = value as SpriteText[];
             for (int i = 0; texts != null && i < texts.Length; i++)
             {
-                if (texts[i].Text != string.Empty) sb.AppendLine(f.Name + "[" + i + "] = " + texts[i].Text);
+                if (OnScreen(texts[i])) sb.AppendLine(f.Name + "[" + i + "] = " + texts[i].Text);
             }
         }
         foreach (FieldInfo f in typeof(GameUIController).GetFields(BindingFlags.Instance | BindingFlags.Public))

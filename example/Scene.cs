@@ -188,6 +188,8 @@ public static class Scene
         }
         foreach (KeyValuePair<string, string> part in Inside) made[part.Key].transform.SetParent(made[part.Value].transform, false);
         ui.ReviveTipYesBtn.methodToInvoke = "_invoke_Resurrect_Yes";
+        ui.m_SensitivityBar.scriptWithMethodToInvoke = ui;
+        ui.m_SensitivityBar.methodToInvoke = "_invoke_Sensitivity";
         foreach (string panel in Panels) Make(panel, ui.m_PanelManager.transform);
 
         // A button for each method the menus invoke.

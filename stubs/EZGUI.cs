@@ -41,9 +41,18 @@ public class UIProgressBar : MonoBehaviour
     public float Value;
 }
 
+// Moving the slider calls methodToInvoke on scriptWithMethodToInvoke.
 public class UISlider : MonoBehaviour
 {
     public float Value;
+    public MonoBehaviour scriptWithMethodToInvoke;
+    public string methodToInvoke;
+
+    public void Slide(float value)
+    {
+        Value = value;
+        if (scriptWithMethodToInvoke != null) PlayerLoop.Call(scriptWithMethodToInvoke, methodToInvoke, null);
+    }
 }
 
 public class UIRadioBtn : MonoBehaviour

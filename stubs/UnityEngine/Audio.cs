@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): audio. This stand-in's speaker is stdout: a source
-// that starts playing prints "play <clip name>".
+// that starts playing, and can be heard (volume above 0, not muted), prints "play <clip name>".
 using System;
 
 namespace UnityEngine
@@ -26,7 +26,7 @@ namespace UnityEngine
             if ((object)clip == null) return;
             m_Playing = true;
             m_Time = 0f;
-            Console.WriteLine("play " + clip.name);
+            if (volume > 0f && !mute) Console.WriteLine("play " + clip.name);
         }
         public void Pause() { m_Playing = false; }
         public void Stop() { m_Playing = false; m_Time = 0f; }
