@@ -99,13 +99,18 @@ public static class Scene
         Add<FlurryManager>("FlurryManager");
         Add<GiftModule>("GiftModule");
         Add<SceneBuilder>("SceneBuilder");
-        Add<SceneManager>("SceneManager");
+        GameObject coin = Prefab("Coin", typeof(Coin), typeof(Renderer));
+        coin.layer = Common.COIN_LAYER;
+        coin.GetComponent<Coin>().m_CoinValue = 1;
+        Add<SceneManager>("SceneManager").m_CoinPrefab = coin;
+        Roads();
         Add<MonsterManager>("MonsterManager");
         Add<SpeedManager>("SpeedManager");
         Add<TouchScreenInput>("TouchScreenInput");
         Add<TutorialManager>("TutorialManager");
         Make("Death", null, typeof(DeathLogic), typeof(DeathControl));
         GameObject camera = Make("Camera", null, typeof(CameraFocus));
+        camera.transform.position = new Vector3(0f, 2f, -4f);
         Add<SkyDoom>("SkyDome");
         Add<LightingBuild>("Lighting").Camera = camera;
         Make("Shadow", null, typeof(Shadow), typeof(Renderer));
@@ -136,6 +141,29 @@ public static class Scene
         BuildUI();
     }
 
+    // The pieces roads are made of, under the paths SceneBuilder loads them by. A section's ground
+    // is a collider box as long as the section.
+    static void Roads()
+    {
+        foreach (SectionType type in Enum.GetValues(typeof(SectionType)))
+        {
+            if (type == SectionType.SECTION_NONE) continue;
+            GameObject section = Make(type.ToString(), null);
+            GameObject ground = Make("Ground", section.transform, typeof(Collider), typeof(Renderer));
+            float length = SectionFactory.GetSingleton().GetSectionInfo(type).m_length;
+            ground.transform.localPosition = new Vector3(0f, -0.5f, length / 2f);
+            ground.transform.localScale = new Vector3(4f, 1f, length);
+            Resources.Register("Prefabs/Section/" + type, PlayerLoop.Prefab(section));
+        }
+        foreach (BlockID id in Enum.GetValues(typeof(BlockID))) Resources.Register("Prefabs/Block/" + id, Prefab(id.ToString(), typeof(Renderer)));
+        foreach (SceneObj_Base_Type t in Enum.GetValues(typeof(SceneObj_Base_Type))) Resources.Register("Prefabs/SceneObj/" + t, Prefab(t.ToString(), typeof(Renderer)));
+        foreach (OrnamentID id in Enum.GetValues(typeof(OrnamentID))) Resources.Register("Prefabs/Ornament/" + id, Prefab(id.ToString(), typeof(Renderer)));
+        foreach (Item_Type t in Enum.GetValues(typeof(Item_Type))) Resources.Register("Prefabs/Item/" + t, Prefab(t.ToString(), typeof(Renderer)));
+        GameObject jewel = Prefab("Jewel", typeof(Jewel), typeof(Renderer));
+        jewel.GetComponent<Jewel>().m_JewelValue = 1;
+        Resources.Register("Prefabs/Jewel", jewel);
+    }
+
     // A hero: animated, with its renderers, laser, position object and weapon trail.
     static GameObject Hero(int index)
     {
@@ -157,8 +185,11 @@ public static class Scene
         GameObject ghost = Make("GhostCoin", root.transform);
         Clips(ghost, "fly");
         GameObject monster = Make("Monster", ghost.transform, typeof(MonsterControl));
+        monster.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
         monster.GetComponent<MonsterControl>().m_monsterType = type;
         Clips(monster, "idle", "attack", "die");
+        monster.animation["attack"].clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "_event_Attack_Damage" });
+        monster.animation["attack"].clip.AddEvent(new AnimationEvent { time = 1f, functionName = "_event_AttackEnd" });
         return PlayerLoop.Prefab(root);
     }
 

@@ -5,30 +5,17 @@ using Xunit;
 // The menus' jobs on the data layer: gift codes, the shop, heroes, records, settings, purchases.
 public class DataTests
 {
-    // Past the first launch's tutorial run, back on the start panel with the tutorial off.
-    static Session Menu()
-    {
-        Session s = new Session();
-        s.Do("wait 1", "tap _invoke_DisableTutorial", "key Escape", "wait 0.1", "key Escape");
-        return s;
-    }
-
-    static string Redeem(Session s, string code)
-    {
-        return s.Do("tap _invoke_RedeemGift", "type CDKey " + code, "tap _invoke_Redeem", "show", "tap _invoke_redeemsuccess_close");
-    }
-
     [Fact]
     public void GiftCodePaysOnceAndRefusesUnknownCodes()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             GameUIController ui = GameUIController.m_pIns;
-            Assert.Contains("open RedeemSuccessTip", Redeem(s, "ALL"));
+            Assert.Contains("open RedeemSuccessTip", s.Redeem("ALL"));
             Assert.Equal(new[] { 500, 100, 2, 1, 1, 1, 1 },
                 new[] { ui.TotalMoney, ui.TotalJewel, UI_SlotMachine.m_pIns.GetSpinNum(), ui.ReviveCount, ui.m_DoubleCoins, ui.m_DoubleSoul, ui.m_BoostAhead });
-            Assert.Contains("open RedeemFailUselessTip", Redeem(s, "ALL"));
-            Assert.Contains("open RedeemFailUselessTip", Redeem(s, "NOSUCHCODE"));
+            Assert.Contains("open RedeemFailUselessTip", s.Redeem("ALL"));
+            Assert.Contains("open RedeemFailUselessTip", s.Redeem("NOSUCHCODE"));
             Assert.Equal(500, ui.TotalMoney);
         }
     }
@@ -36,11 +23,11 @@ public class DataTests
     [Fact]
     public void PowerUpsCostTheirPriceUpToMaxLevel()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             GameUIController ui = GameUIController.m_pIns;
             Assert.Contains("open NotEnoughCoinsTip", s.Do("tap _invoke_item_upgrade5", "show"));
-            Redeem(s, "RICH");
+            s.Redeem("RICH");
             string shop = s.Do("tap _invoke_MainToShop", "tap _invoke_item_upgrade5", "show");
             Assert.Contains("m_ItemLevel[4] = 2", shop);
             Assert.Contains("m_ItemPrice[4] = 2000", shop);
@@ -56,10 +43,10 @@ public class DataTests
     [Fact]
     public void ConsumablesAreBoughtAndKept()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             Assert.Contains("open NotEnoughCoinsTip", s.Do("tap _invoke_item_DoubleCoins", "show"));
-            Redeem(s, "RICH");
+            s.Redeem("RICH");
             string bought = s.Do("tap _invoke_NotEnoughCoins_No", "tap _invoke_item_DoubleCoins", "tap _invoke_item_DoubleSoul", "tap _invoke_item_BoostAhead", "tap _invoke_item_BoostAhead", "show");
             Assert.Contains("m_BoostAheadText = 2", bought);
             Assert.Equal(100000 - 500 - 500 - 800 - 800, GameUIController.m_pIns.TotalMoney);
@@ -72,12 +59,12 @@ public class DataTests
     [Fact]
     public void HeroesAreUnlockedEquippedAndTrained()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             GameUIController ui = GameUIController.m_pIns;
             Assert.Contains("open NotEnoughJewelsTip", s.Do("tap _invoke_role3_unlock", "show"));
             Assert.Contains("open NeedUnlockHeroTip", s.Do("tap _invoke_NotEnoughJewels_No", "tap _invoke_role4_skill1", "show"));
-            Redeem(s, "RICH");
+            s.Redeem("RICH");
             Assert.Contains("play UnlockHero", s.Do("tap _invoke_HeroStillLocked_Yes", "tap _invoke_MainToShop_Role", "tap _invoke_role3_unlock"));
             Assert.Equal("ROLE3(Clone)", RoleLogic.m_pIns.m_CurrentModel.name);
             Assert.Equal(10000 - Common.HERO_UNLOCK_PRICE[2], ui.TotalJewel);
@@ -104,7 +91,7 @@ public class DataTests
     [Fact]
     public void RecordsOfARunAreKept()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             GameUIController ui = GameUIController.m_pIns;
             ui.m_Distance = 100.4f;
@@ -123,7 +110,7 @@ public class DataTests
     [Fact]
     public void SettingsAreKeptAndAppliedOnTheNextStart()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             s.Do("tap _invoke_Option", "tap _invoke_DisableMusic", "tap _invoke_DisableSound", "type m_SensitivityBar 0.8", "key Escape");
             s.Restart();
@@ -151,7 +138,7 @@ public class DataTests
     [Fact]
     public void UnpaidPurchasesGrantNothing()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             GameUIController ui = GameUIController.m_pIns;
             s.Do("tap _invoke_SecretShop");
@@ -168,7 +155,7 @@ public class DataTests
     [Fact]
     public void PaidPurchasesGrantWhatTheyOffer()
     {
-        using (Session s = Menu())
+        using (Session s = Session.Menu())
         {
             GameUIController ui = GameUIController.m_pIns;
             SMSIAPManager.m_pIns.AnswerPaidForTest(true);

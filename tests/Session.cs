@@ -17,21 +17,45 @@ public sealed class Session : IDisposable
         Environment.SetEnvironmentVariable("PREFS_FILE", PrefsFile);
         Console.SetOut(m_Out);
         Host.Start();
+        m_Out.GetStringBuilder().Clear();
+    }
+
+    // Past the first launch's tutorial run, back on the start panel with the tutorial off.
+    public static Session Menu()
+    {
+        Session s = new Session();
+        s.Do("wait 1", "tap _invoke_DisableTutorial", "key Escape", "wait 0.1", "key Escape");
+        return s;
+    }
+
+    // A run started from the start panel, the tutorial off.
+    public static Session Run()
+    {
+        Session s = Menu();
+        s.Do("tap _Invoke_BeforeStartGame", "wait 0.3");
+        return s;
+    }
+
+    public string Redeem(string code)
+    {
+        return Do("tap _invoke_RedeemGift", "type CDKey " + code, "tap _invoke_Redeem", "show", "tap _invoke_redeemsuccess_close");
     }
 
     // A second start of the game on the same prefs file.
     public void Restart()
     {
         Host.Start();
+        m_Out.GetStringBuilder().Clear();
     }
 
-    // Runs the commands and returns what they printed.
+    // Runs the commands and returns what was printed since the last call.
     public string Do(params string[] commands)
     {
-        m_Out.GetStringBuilder().Clear();
         foreach (string c in commands) Host.Execute(c);
         Assert.Empty(PlayerLoop.Exceptions);
-        return m_Out.ToString();
+        string output = m_Out.ToString();
+        m_Out.GetStringBuilder().Clear();
+        return output;
     }
 
     public void Dispose()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A tap on the play area makes the hero attack.
+/// While a run is on, a tap on the play area makes the hero attack the nearest monster ahead.
 /// </summary>
 public class TouchScreenInput : MonoBehaviour
 {
@@ -15,8 +15,22 @@ public class TouchScreenInput : MonoBehaviour
 		m_pIns = this;
 	}
 
+	void Update()
+	{
+		if (!m_bStart || GameUIController.m_pIns.m_PauseGame || RoleControl.m_pIns.m_bDead)
+		{
+			return;
+		}
+		if (Input.GetMouseButtonDown(0))
+		{
+			RoleControl.m_pIns.m_animation.CrossFade(RoleLogic.m_pIns.GetAttackAnim());
+			MonsterManager.m_pIns.AttackMonster();
+		}
+	}
+
 	public void Reset()
 	{
 		m_bStart = false;
+		attNum = 0;
 	}
 }
