@@ -108,7 +108,7 @@ public static class Scene
         Add<SpeedManager>("SpeedManager");
         Add<TouchScreenInput>("TouchScreenInput");
         Add<TutorialManager>("TutorialManager");
-        Make("Death", null, typeof(DeathLogic), typeof(DeathControl));
+        Clips(Make("Death", null, typeof(DeathLogic), typeof(DeathControl)), "fly", "die");
         GameObject camera = Make("Camera", null, typeof(CameraFocus));
         camera.transform.position = new Vector3(0f, 2f, -4f);
         Add<SkyDoom>("SkyDome");
@@ -168,7 +168,26 @@ public static class Scene
     static GameObject Hero(int index)
     {
         GameObject hero = Prefab("ROLE" + (index + 1), typeof(RoleAnimEvent), Trails[index]);
-        Clips(hero, "run", "attack1", "attack2", "attack3", "hurt", "death");
+        Animation anim = Clips(hero, "run", "hurt", "death");
+        bool wave = Trails[index] == typeof(DemonTrailControl) || Trails[index] == typeof(RobotTrailControl);
+        for (int i = 1; i <= 3; i++)
+        {
+            AnimationClip attack = new AnimationClip("attack" + i, 1f);
+            attack.AddEvent(new AnimationEvent { time = 0.1f, functionName = "_event_KillStart" });
+            attack.AddEvent(new AnimationEvent { time = 0.9f, functionName = "_event_KillEnd" });
+            if (wave)
+            {
+                attack.AddEvent(new AnimationEvent { time = 0.2f, functionName = "_event_WaveStart" });
+                attack.AddEvent(new AnimationEvent { time = 0.9f, functionName = "_event_WaveEnd" });
+            }
+            anim.AddClip(attack, attack.name);
+        }
+        if (Trails[index] == typeof(RobotTrailControl))
+        {
+            RobotWaveControl waveControl = Add<RobotWaveControl>("Wave", hero.transform);
+            waveControl.transform.localPosition = new Vector3(0f, 1f, 4f);
+            waveControl.root = hero.transform;
+        }
         RoleAnimEvent e = hero.GetComponent<RoleAnimEvent>();
         e.m_RoleAnimEvent = e;
         e.m_HeroRenderers = new Renderer[] { Make("Body", hero.transform, typeof(Renderer)).renderer };

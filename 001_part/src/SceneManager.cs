@@ -19,6 +19,7 @@ public class SceneManager : MonoBehaviour
 	{
 		GameObject coin = m_CoinPool.Count > 0 ? m_CoinPool.Pop() : (GameObject)GameObject.Instantiate(m_CoinPrefab);
 		coin.SetActiveRecursively(true);
+		coin.GetComponent<Coin>().m_CoinValue = m_CoinPrefab.GetComponent<Coin>().m_CoinValue;
 		return coin;
 	}
 

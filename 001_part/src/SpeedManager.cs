@@ -88,8 +88,15 @@ public class SpeedManager : MonoBehaviour
 		m_Renderers = renderers;
 	}
 
+	/// <summary>
+	/// A head boost that runs keeps its distance.
+	/// </summary>
 	public void StartDash(float time)
 	{
+		if (m_bHeadBoost)
+		{
+			return;
+		}
 		m_DashTime = time;
 		m_bHeadBoost = false;
 		BeginDash();

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The weapon trail of each hero, on its prefab; the Demon's and the Robot's waves also reach
-/// monsters.
+/// The weapon trail of each hero, on its prefab; the trail itself is art, started over by
+/// InitWeaponTrail. The Demon's and the Robot's waves also reach the monsters ahead.
 /// </summary>
 public class WeaponTrailControl : MonoBehaviour
 {
@@ -73,9 +73,15 @@ public class DemonTrailControl : MonoBehaviour
 	{
 	}
 
+	public float m_WaveReach = 10f;
+
+	/// <summary>
+	/// Inside the wave's reach: ahead of the hero, within the reach and the road's width.
+	/// </summary>
 	public bool CanAttackMonster(Vector3 pos)
 	{
-		return false;
+		Vector3 local = transform.InverseTransformPoint(pos);
+		return local.z > 0f && local.z < m_WaveReach && Mathf.Abs(local.x) < 3f;
 	}
 }
 
@@ -92,8 +98,14 @@ public class RobotTrailControl : MonoBehaviour
 	{
 	}
 
+	public float m_WaveReach = 10f;
+
+	/// <summary>
+	/// Inside the wave's reach: ahead of the hero, within the reach and the road's width.
+	/// </summary>
 	public bool CanAttackMonster(Vector3 pos)
 	{
-		return false;
+		Vector3 local = transform.InverseTransformPoint(pos);
+		return local.z > 0f && local.z < m_WaveReach && Mathf.Abs(local.x) < 3f;
 	}
 }
