@@ -107,15 +107,11 @@ public class RunTests
         {
             s.Do("tap _Invoke_BeforeStartGame", "wait 0.2");
             Coin[] coins = SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.GetComponentsInChildren<Coin>();
-            CoinListInfo layout = null;
-            foreach (CoinListID id in Enum.GetValues(typeof(CoinListID)))
+            Assert.Contains((CoinListID[])Enum.GetValues(typeof(CoinListID)), id =>
             {
-                if (CoinListStaticData.GetSingleTon().getCoinList(id).m_Num == coins.Length) layout = CoinListStaticData.GetSingleTon().getCoinList(id);
-            }
-            for (int i = 0; i < coins.Length; i++)
-            {
-                Assert.Equal(new Vector3(0f, 0.5f, SceneBuilder.COIN_DEPTH) + layout.m_PosList[i], coins[i].transform.localPosition);
-            }
+                CoinListInfo layout = CoinListStaticData.GetSingleTon().getCoinList(id);
+                return layout.m_Num == coins.Length && Array.TrueForAll(coins, c => c.transform.localPosition == new Vector3(0f, 0.5f, SceneBuilder.COIN_DEPTH) + layout.m_PosList[Array.IndexOf(coins, c)]);
+            });
         }
     }
 
@@ -149,14 +145,14 @@ public class RunTests
             string hit = s.Do("wait 4", "show");
             Assert.Contains("play Hero2_BeAttack", hit);
             Assert.Contains("hp=1", hit);
+            Assert.Contains("dead=False", hit);
 
-            SpeedManager.m_pIns.speed = 20f;
             RoadBlock block = null;
             string death = "";
-            for (int i = 0; i < 40 && !RoleControl.m_pIns.m_bDead; i++)
+            for (int i = 0; i < 600 && !RoleControl.m_pIns.m_bDead; i++)
             {
                 block = SceneBuilder.m_pIns.GetCurrentRoad().m_Block;
-                death += s.Do("wait 0.1");
+                death += s.Do("wait 0.034");
             }
             Assert.Contains("play Hero2_Death", death + s.Do("wait 1.2"));
             GameUIController ui = GameUIController.m_pIns;

@@ -16,6 +16,7 @@ public sealed class Session : IDisposable
     {
         Environment.SetEnvironmentVariable("PREFS_FILE", PrefsFile);
         Console.SetOut(m_Out);
+        UnityEngine.Random.seed = 0;
         Host.Start();
         m_Out.GetStringBuilder().Clear();
     }

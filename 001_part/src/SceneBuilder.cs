@@ -47,7 +47,7 @@ public class SceneBuilder : MonoBehaviour
 	private static SectionShapeType[] ROAD_BLOCK_SHAPE = { SectionShapeType.WALL, SectionShapeType.HIGH, SectionShapeType.LOW };
 
 	public const float COIN_DEPTH = 3f;
-	public const float ITEM_DEPTH = 25f;
+	public const float ITEM_DEPTH = 12f;
 	public const float SCENERY_SIDE = 4f;
 	public static float[] MONSTER_DEPTH = { 20f, 44f };
 

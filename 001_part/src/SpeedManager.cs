@@ -89,7 +89,7 @@ public class SpeedManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A head boost that runs keeps its distance.
+	/// A head boost that runs keeps its distance, a longer dash its time.
 	/// </summary>
 	public void StartDash(float time)
 	{
@@ -97,7 +97,7 @@ public class SpeedManager : MonoBehaviour
 		{
 			return;
 		}
-		m_DashTime = time;
+		m_DashTime = RoleControl.m_pIns.m_bDash ? Mathf.Max(m_DashTime, time) : time;
 		m_bHeadBoost = false;
 		BeginDash();
 	}
