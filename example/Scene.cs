@@ -169,7 +169,7 @@ public static class Scene
     {
         GameObject hero = Prefab("ROLE" + (index + 1), typeof(RoleAnimEvent), Trails[index]);
         Animation anim = Clips(hero, "run", "hurt", "death");
-        bool wave = Trails[index] == typeof(DemonTrailControl) || Trails[index] == typeof(RobotTrailControl);
+        bool wave = typeof(WaveTrailControl).IsAssignableFrom(Trails[index]);
         for (int i = 1; i <= 3; i++)
         {
             AnimationClip attack = new AnimationClip("attack" + i, 1f);

@@ -60,19 +60,11 @@ public class MagicianTrailControl : MonoBehaviour
 	}
 }
 
-public class DemonTrailControl : MonoBehaviour
+/// <summary>
+/// The wave the Demon's and the Robot's attacks send out.
+/// </summary>
+public class WaveTrailControl : MonoBehaviour
 {
-	public static DemonTrailControl m_pIns = null;
-
-	void Awake()
-	{
-		m_pIns = this;
-	}
-
-	public void InitWeaponTrail()
-	{
-	}
-
 	public float m_WaveReach = 10f;
 
 	/// <summary>
@@ -85,7 +77,21 @@ public class DemonTrailControl : MonoBehaviour
 	}
 }
 
-public class RobotTrailControl : MonoBehaviour
+public class DemonTrailControl : WaveTrailControl
+{
+	public static DemonTrailControl m_pIns = null;
+
+	void Awake()
+	{
+		m_pIns = this;
+	}
+
+	public void InitWeaponTrail()
+	{
+	}
+}
+
+public class RobotTrailControl : WaveTrailControl
 {
 	public static RobotTrailControl m_pIns = null;
 
@@ -96,16 +102,5 @@ public class RobotTrailControl : MonoBehaviour
 
 	public void InitWeaponTrail()
 	{
-	}
-
-	public float m_WaveReach = 10f;
-
-	/// <summary>
-	/// Inside the wave's reach: ahead of the hero, within the reach and the road's width.
-	/// </summary>
-	public bool CanAttackMonster(Vector3 pos)
-	{
-		Vector3 local = transform.InverseTransformPoint(pos);
-		return local.z > 0f && local.z < m_WaveReach && Mathf.Abs(local.x) < 3f;
 	}
 }
