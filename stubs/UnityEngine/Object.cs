@@ -84,7 +84,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -249,18 +248,12 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public Renderer renderer { get { return m_GameObject.renderer; } }
-        public Collider collider { get { return m_GameObject.collider; } }
         public Animation animation { get { return m_GameObject.animation; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
-        public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 
         internal void DestroyComponent()
         {
@@ -301,11 +294,6 @@ namespace UnityEngine
     }
 
     public class Coroutine { }
-    public class WaitForSeconds
-    {
-        internal float m_Seconds;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
 
     public class MonoBehaviour : Behaviour
     {
@@ -350,8 +338,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
         public Transform Find(string name)
@@ -384,7 +370,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }

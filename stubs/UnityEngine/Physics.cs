@@ -20,9 +20,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -43,8 +40,6 @@ namespace UnityEngine
                     best = t;
                     found = true;
                     hitInfo.point = origin + dir * t;
-                    hitInfo.distance = t;
-                    hitInfo.collider = c;
                 }
             }
             return found;

@@ -19,18 +19,17 @@ namespace UnityEngine
             Object asset;
             return s_Assets.TryGetValue(path, out asset) && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
         }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static void UnloadUnusedAssets() { }
     }
 
-    // Kept in a file, one "key<TAB>kind<TAB>value" a line, written on every change. The file is
-    // prefs.txt in the working directory, or the one the PREFS_FILE environment variable names.
+    // Kept in a file, one "key<TAB>value" a line, written on every change. The file is prefs.txt
+    // in the working directory, or the one the PREFS_FILE environment variable names.
     public static class PlayerPrefs
     {
         static string s_Path;
-        static Dictionary<string, string> s_Values;
+        static Dictionary<string, int> s_Values;
 
-        static Dictionary<string, string> Values
+        static Dictionary<string, int> Values
         {
             get
             {
@@ -38,13 +37,13 @@ namespace UnityEngine
                 if (s_Values == null || path != s_Path)
                 {
                     s_Path = path;
-                    s_Values = new Dictionary<string, string>();
+                    s_Values = new Dictionary<string, int>();
                     if (File.Exists(path))
                     {
                         foreach (string line in File.ReadAllLines(path))
                         {
-                            int tab = line.IndexOf('\t');
-                            if (tab > 0) s_Values[line.Substring(0, tab)] = line.Substring(tab + 1);
+                            string[] parts = line.Split('\t');
+                            s_Values[parts[0]] = int.Parse(parts[1], CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -52,45 +51,30 @@ namespace UnityEngine
             }
         }
 
-        static string Get(string key, string kind)
+        public static int GetInt(string key, int defaultValue = 0)
         {
-            string v;
-            return Values.TryGetValue(key, out v) && v.StartsWith(kind + "\t") ? v.Substring(kind.Length + 1) : null;
+            int value;
+            return Values.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        static void Set(string key, string kind, string value)
+        public static void SetInt(string key, int value)
         {
-            Values[key] = kind + "\t" + value.Replace("\t", " ").Replace("\n", " ");
+            Values[key] = value;
             Save();
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            string v = Get(key, "int");
-            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, "float");
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Get(key, "string") ?? defaultValue;
-        }
-        public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static void SetString(string key, string value) { Set(key, "string", value); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
+
         public static void DeleteAll()
         {
             Values.Clear();
             Save();
         }
-        public static void Save()
+
+        static void Save()
         {
             List<string> lines = new List<string>();
-            foreach (KeyValuePair<string, string> pair in Values) lines.Add(pair.Key + "\t" + pair.Value);
+            foreach (KeyValuePair<string, int> pair in Values) lines.Add(pair.Key + "\t" + pair.Value.ToString(CultureInfo.InvariantCulture));
             File.WriteAllLines(s_Path, lines);
         }
     }

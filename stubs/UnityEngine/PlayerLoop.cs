@@ -151,8 +151,7 @@ namespace UnityEngine
         static void Step(Timed t)
         {
             if (!t.routine.MoveNext()) return;
-            WaitForSeconds wait = t.routine.Current as WaitForSeconds;
-            t.due = Time.time + (wait != null ? wait.m_Seconds : 0.0001f);
+            t.due = Time.time + 0.0001f;
             s_Timed.Add(t);
         }
 
