@@ -46,6 +46,9 @@ public static class Host
                 Input.Tap();
                 PlayerLoop.Frame();
                 break;
+            case "swipe":
+                Swipe(arg, words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 300f);
+                break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                 PlayerLoop.Frame();
@@ -85,6 +88,27 @@ public static class Host
         }
     }
 
+    // A finger put down mid-screen, moved that far that way over three frames, and lifted.
+    static void Swipe(string way, float pixels)
+    {
+        Vector3 step = way == "up" ? Vector3.up : way == "left" ? -Vector3.right : way == "right" ? Vector3.right : Vector3.zero;
+        if (step == Vector3.zero)
+        {
+            Console.WriteLine("no swipe " + way);
+            return;
+        }
+        Vector3 at = new Vector3(240f, 400f, 0f);
+        Input.Press(at);
+        PlayerLoop.Frame();
+        for (int i = 1; i <= 3; i++)
+        {
+            Input.Move(at + step * (pixels * i / 3f));
+            PlayerLoop.Frame();
+        }
+        Input.Release();
+        PlayerLoop.Frame();
+    }
+
     // A button of the scene by its name, or the one that invokes this method.
     static UIButton FindButton(string name)
     {
@@ -102,7 +126,8 @@ public static class Host
         return text != null && text.Text != string.Empty && text.gameObject.activeInHierarchy && text.renderer.enabled;
     }
 
-    // The screen, as lines: the panel, the texts shown, the dialogs shown, and the hero.
+    // The screen, as lines: the panel, the texts shown, the dialogs shown, the tutorial's tip, the
+    // road and the hero.
     public static string Show()
     {
         GameUIController ui = GameUIController.m_pIns;
@@ -130,10 +155,23 @@ public static class Host
                 if (dialogs[i].activeInHierarchy) sb.AppendLine("open " + f.Name + "[" + i + "]");
             }
         }
+        for (int i = 0; i < TutorialManager.m_pIns.m_TipArray.Length; i++)
+        {
+            if (TutorialManager.m_pIns.m_TipArray[i].activeInHierarchy) sb.AppendLine("tip " + ((TUTORIAL_MESSAGE)i).ToString().Substring(9).ToLowerInvariant());
+        }
+        CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();
+        string panel = ui.m_PanelManager.CurrentPanel.name;
+        if (road != null && (panel == "MainPanel" || panel == "PausePanel"))
+        {
+            bool left = SceneBuilder.CanTurn(road.m_Turn, true), right = SceneBuilder.CanTurn(road.m_Turn, false);
+            sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "road {0} at={1:0.##} obstacle={2:0.##} turn={3} window={4:0.##}-{5:0.##}",
+                road.m_Obj.name, road.m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position).z, road.m_Block.m_Depth,
+                left && right ? "both" : left ? "left" : "right", road.m_TurnDepth + road.m_Turn.m_turnMin.z, road.m_TurnDepth + road.m_Turn.m_turnMax.z));
+        }
         int hp = 0;
         foreach (GameObject blood in ui.m_Bloods) if (blood.renderer.enabled) hp++;
-        sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "hero distance={0:0.##} hp={1} fever={2:0.##} boss={3:0.##} dead={4} dash={5}",
-            ui.m_Distance, hp, ui.m_ProgressBar.Value, ui.m_DeathHurtingBar.Value, RoleControl.m_pIns.m_bDead, RoleControl.m_pIns.m_bDash));
+        sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "hero distance={0:0.##} hp={1} fever={2:0.##} boss={3:0.##} dead={4} dash={5} air={6}",
+            ui.m_Distance, hp, ui.m_ProgressBar.Value, ui.m_DeathHurtingBar.Value, RoleControl.m_pIns.m_bDead, RoleControl.m_pIns.m_bDash, RoleControl.m_pIns.IsInAir()));
         return sb.ToString();
     }
 }

@@ -107,7 +107,9 @@ public static class Scene
         Add<MonsterManager>("MonsterManager");
         Add<SpeedManager>("SpeedManager");
         Add<TouchScreenInput>("TouchScreenInput");
-        Add<TutorialManager>("TutorialManager");
+        TutorialManager tutorial = Add<TutorialManager>("TutorialManager");
+        tutorial.m_TipArray = new GameObject[] { Make("TipUp", tutorial.transform), Make("TipLeft", tutorial.transform), Make("TipRight", tutorial.transform) };
+        foreach (GameObject tip in tutorial.m_TipArray) tip.SetActive(false);
         Clips(Make("Death", null, typeof(DeathLogic), typeof(DeathControl)), "fly", "die");
         GameObject camera = Make("Camera", null, typeof(CameraFocus));
         camera.transform.position = new Vector3(0f, 2f, -4f);

@@ -37,8 +37,18 @@ public class AfterDeathTests
             string run = s.Do("wait 1", "show");
             Assert.Contains("hp=3", run);
             Assert.Equal("ROLE1(Clone)", RoleLogic.m_pIns.m_CurrentModel.name);
-            string done = s.Do("wait 5", "show");
+
+            // The up tip shows as the obstacle nears and goes with the jump; the tip for the
+            // corner's side shows as it nears and goes when the hero, missing it, is turned.
+            CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();
+            Assert.DoesNotContain("tip ", run);
+            Assert.Contains("tip up", s.RunWhile(() => Session.At() < road.m_Block.m_Depth - 3f) + s.Do("show"));
+            Assert.DoesNotContain("tip up", s.Do("swipe up", "show"));
+            string corner = s.RunWhile(() => Session.At() < road.m_TurnDepth + road.m_Turn.m_turnMin.z) + s.Do("show");
+            Assert.Contains(SceneBuilder.CanTurn(road.m_Turn, true) ? "tip left" : "tip right", corner);
+            string done = s.Do("wait 1", "show");
             Assert.Contains("play Hero1_BeAttack", done);
+            Assert.DoesNotContain("tip ", done);
             Assert.Contains("panel InitPanel", done);
             Assert.False(TutorialManager.m_pIns.m_Enable);
             Assert.Equal(0, DataEncry.PrefsIntGet("SETTING_TUTORIAL", 1));

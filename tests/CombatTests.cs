@@ -143,7 +143,7 @@ public class CombatTests
         using (Session s = Session.Menu())
         {
             s.Redeem("RICH");
-            s.Do("tap _invoke_role2_skill1", "tap _Invoke_BeforeStartGame", "wait 0.3");
+            s.Do("tap _invoke_role2_skill1", "tap _invoke_role2_skill1", "tap _Invoke_BeforeStartGame", "wait 0.3");
             Assert.Null(SceneBuilder.m_pIns.GetCurrentRoad().m_ItemObj);
             for (int i = 0; i < 300 && SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.name != "Road2"; i++) s.Do("wait 0.034");
             CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();

@@ -33,7 +33,7 @@ public class RunTests
             Assert.Contains("play Music2", start);
             GameObject road = SceneBuilder.m_pIns.GetCurrentRoad().m_Obj;
             Assert.Equal("Road1", road.name);
-            Assert.Equal(4, Named("SECTION_").FindAll(g => g.transform.parent == road.transform).Count);
+            Assert.Equal(5, Named("SECTION_").FindAll(g => g.transform.parent == road.transform).Count);
             Assert.Single(road.GetComponentsInChildren<Jewel>());
             Assert.Contains(Named("BLOCK_"), g => g.transform.parent == road.transform);
             Assert.Contains(Named("OBJ_"), g => g.transform.parent == road.transform);
@@ -72,23 +72,33 @@ public class RunTests
     }
 
     [Fact]
-    public void RoadsComeAheadAndOldOnesGo()
+    public void ADashTurnsByItselfOntoRoadsLaidFromTheCornerAndOldOnesGo()
     {
         using (Session s = Session.Run())
         {
             SpeedManager.m_pIns.StartDash(60f);
-            s.Do("wait 0.5");
             GameObject firstMonster = MonsterManager.m_pIns.m_MonsterMap["Road1"][0];
-            s.Do("wait 12");
+            CreateRoadInfo from = SceneBuilder.m_pIns.GetCurrentRoad();
+            s.RunWhile(() => SceneBuilder.m_pIns.GetCurrentRoad() == from);
+            Transform next = SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.transform;
+            bool left = SceneBuilder.CanTurn(from.m_Turn, true);
+            Vector3 turnPos = (left ? from.m_Turn.m_leftTurnPos : from.m_Turn.m_rightTurnPos) + new Vector3(0f, 0f, from.m_TurnDepth);
+            Assert.Equal(from.m_Obj.transform.TransformPoint(turnPos), next.position);
+            Assert.Equal(from.m_Obj.transform.rotation * Quaternion.AngleAxis(left ? -90f : 90f, Vector3.up) * Vector3.forward, next.forward);
+            Assert.Equal(next.forward, RoleControl.m_pIns.transform.forward);
+
+            string run = s.Do("wait 12", "show");
+            Assert.Contains("hp=1 ", run);
+            Assert.Contains("dead=False", run);
             int current = int.Parse(SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.name.Substring(4));
             Assert.True(current >= 4);
             List<GameObject> roads = Named("Road");
-            Assert.Equal(3, roads.Count);
-            Assert.Contains(roads, r => r.name == "Road" + (current + 1));
+            Assert.Equal(2, roads.Count);
+            Assert.Contains(roads, r => r.name == "Road" + (current - 1));
             Assert.True(firstMonster == null);
             Assert.False(MonsterManager.m_pIns.m_MonsterMap.ContainsKey("Road1"));
 
-            // A road is as long as its sections, and the next one starts where it ends.
+            // A road is as long as its sections, the corner last.
             CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();
             float length = 0f;
             foreach (GameObject section in Named("SECTION_").FindAll(g => g.transform.parent == road.m_Obj.transform))
@@ -96,7 +106,8 @@ public class RunTests
                 length += SectionFactory.GetSingleton().GetSectionInfo((SectionType)Enum.Parse(typeof(SectionType), section.name.Replace("(Clone)", ""))).m_length;
             }
             Assert.Equal(length, road.m_Length);
-            Assert.Equal(road.m_Obj.transform.position.z + length, GameObject.Find("Road" + (current + 1)).transform.position.z, 3);
+            Assert.Equal(road.m_Length - SectionFactory.NORMAL_SECTION_LENGTH, road.m_TurnDepth);
+            Assert.Contains("_TURNING", road.m_Turn.m_type.ToString());
         }
     }
 
@@ -147,6 +158,7 @@ public class RunTests
             Assert.Contains("hp=1", hit);
             Assert.Contains("dead=False", hit);
 
+            s.TurnAtCorner();
             RoadBlock block = null;
             string death = "";
             for (int i = 0; i < 600 && !RoleControl.m_pIns.m_bDead; i++)

@@ -37,6 +37,36 @@ public sealed class Session : IDisposable
         return s;
     }
 
+    // The hero's z on its current road.
+    public static float At()
+    {
+        return SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position).z;
+    }
+
+    // Runs frames while the condition holds and the hero lives.
+    public string RunWhile(Func<bool> running)
+    {
+        string output = "";
+        for (int i = 0; i < 900 && running() && !RoleControl.m_pIns.m_bDead; i++) output += Do("wait 0.034");
+        return output;
+    }
+
+    // A swipe up as the current road's obstacle nears.
+    public string JumpObstacle()
+    {
+        float block = SceneBuilder.m_pIns.GetCurrentRoad().m_Block.m_Depth;
+        return RunWhile(() => At() < block - 3f) + Do("swipe up");
+    }
+
+    // A swipe to a side the current road's corner has, timed to count inside its window: a
+    // swipe counts two frames after it starts.
+    public string TurnAtCorner()
+    {
+        CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();
+        float start = road.m_TurnDepth + road.m_Turn.m_turnMin.z - 2f * SpeedManager.m_pIns.speed * Time.deltaTime;
+        return RunWhile(() => At() < start) + Do("swipe " + (SceneBuilder.CanTurn(road.m_Turn, true) ? "left" : "right"));
+    }
+
     public string Redeem(string code)
     {
         return Do("tap _invoke_RedeemGift", "type CDKey " + code, "tap _invoke_Redeem", "show", "tap _invoke_redeemsuccess_close");

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The camera: waits at the door, moves in behind the hero when a run begins, then follows it,
-/// shaking for a moment when asked.
+/// The camera: waits at the door, moves in behind the hero when a run begins, then follows it
+/// and looks its way, shaking for a moment when asked.
 /// </summary>
 public class CameraFocus : MonoBehaviour
 {
@@ -44,6 +44,7 @@ public class CameraFocus : MonoBehaviour
 			target += new Vector3(Random.Range(-m_ShakeRange, m_ShakeRange), Random.Range(-m_ShakeRange, m_ShakeRange), 0f);
 		}
 		transform.position = target;
+		transform.rotation = role.rotation;
 	}
 
 	public void StartShake()

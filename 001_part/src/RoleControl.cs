@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The hero on the road: runs along the current road while the game runs, meets its obstacle and
-/// item, is hurt, dies and revives.
+/// item, jumps, turns at its corner, is hurt, dies and revives.
 /// </summary>
 public class RoleControl : MonoBehaviour
 {
@@ -10,6 +10,12 @@ public class RoleControl : MonoBehaviour
 	public bool m_bDead;
 	public bool m_bDash;
 	public Animation m_animation;
+	// 跳起的时间和最高点：够得着曲线金币的顶端
+	public const float JUMP_TIME = 0.8f;
+	public const float JUMP_HEIGHT = 3f;
+
+	float m_JumpTimer;
+	float m_Height;
 
 	void Awake()
 	{
@@ -25,6 +31,13 @@ public class RoleControl : MonoBehaviour
 		}
 		float step = SpeedManager.m_pIns.speed * Time.deltaTime;
 		transform.position += road.m_Obj.transform.forward * step;
+		if (m_JumpTimer > 0f)
+		{
+			m_JumpTimer = Mathf.Max(m_JumpTimer - Time.deltaTime, 0f);
+			float height = 4f * JUMP_HEIGHT * (JUMP_TIME - m_JumpTimer) * m_JumpTimer / (JUMP_TIME * JUMP_TIME);
+			transform.position += Vector3.up * (height - m_Height);
+			m_Height = height;
+		}
 		GameUIController.m_pIns.m_Distance += step;
 		GameUIController.m_pIns.UpdateGameNumberDisplay();
 
@@ -37,16 +50,71 @@ public class RoleControl : MonoBehaviour
 		if (!road.m_bBlockPassed && depth >= road.m_Block.m_Depth)
 		{
 			road.m_bBlockPassed = true;
-			// 冲刺时障碍不伤害角色
-			if (!m_bDash)
+			// 冲刺时和空中障碍不伤害角色
+			if (!m_bDash && !IsInAir())
 			{
 				RoleLogic.m_pIns.BeAttack(road.m_Block.m_ID == BlockID.BLOCK_FireWall ? DEATH_TYPE.BURN : DEATH_TYPE.BLOCK);
+			}
+		}
+		// 冲刺时在拐点自动转弯；错过拐角就撞墙，活着就转向拐角有的一边
+		float corner = depth - road.m_TurnDepth;
+		if (m_bDash && corner >= road.m_Turn.m_turnPoint.z)
+		{
+			TurnTo(SceneBuilder.CanTurn(road.m_Turn, true));
+		}
+		else if (corner > road.m_Turn.m_turnMax.z)
+		{
+			if (!road.m_bWallHit)
+			{
+				road.m_bWallHit = true;
+				RoleLogic.m_pIns.BeAttack(DEATH_TYPE.BLOCK);
+			}
+			if (!m_bDead)
+			{
+				TurnTo(SceneBuilder.CanTurn(road.m_Turn, true));
 			}
 		}
 		if (!m_bDead && !m_animation.isPlaying)
 		{
 			m_animation.CrossFade("run");
 		}
+	}
+
+	public bool IsInAir()
+	{
+		return m_JumpTimer > 0f;
+	}
+
+	/// <summary>
+	/// A swipe up: a jump, from the ground only.
+	/// </summary>
+	public void Jump()
+	{
+		if (!IsInAir())
+		{
+			m_JumpTimer = JUMP_TIME;
+		}
+	}
+
+	/// <summary>
+	/// A swipe left or right: inside the current road's turn window, to a side its corner has, the
+	/// hero turns onto the next road. Anywhere else it does nothing.
+	/// </summary>
+	public void Turn(bool left)
+	{
+		CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();
+		float corner = road.m_Obj.transform.InverseTransformPoint(transform.position).z - road.m_TurnDepth;
+		if (corner >= road.m_Turn.m_turnMin.z && corner <= road.m_Turn.m_turnMax.z && SceneBuilder.CanTurn(road.m_Turn, left))
+		{
+			TurnTo(left);
+		}
+	}
+
+	void TurnTo(bool left)
+	{
+		Transform road = SceneBuilder.m_pIns.Turn(left).m_Obj.transform;
+		transform.position = road.position + Vector3.up * m_Height;
+		transform.rotation = road.rotation;
 	}
 
 	public void RefreshAnimation()
@@ -79,6 +147,8 @@ public class RoleControl : MonoBehaviour
 	{
 		m_bDead = false;
 		m_bDash = false;
+		m_JumpTimer = 0f;
+		m_Height = 0f;
 		transform.position = Vector3.zero;
 		transform.rotation = Quaternion.identity;
 		m_animation.enabled = true;

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A road as laid in the scene: its GameObject, length, obstacle and item.
+/// A road as laid in the scene: its GameObject, length, obstacle, item and the corner it ends in,
+/// which starts at m_TurnDepth.
 /// </summary>
 public class CreateRoadInfo
 {
@@ -14,6 +15,9 @@ public class CreateRoadInfo
 	public GameObject m_ItemObj;
 	public Item_Type m_ItemType;
 	public float m_ItemDepth;
+	public SectionInfo m_Turn;
+	public float m_TurnDepth;
+	public bool m_bWallHit;
 }
 
 /// <summary>
@@ -26,9 +30,9 @@ public class RoadInfo
 }
 
 /// <summary>
-/// Lays the roads along +z: the current one, one ahead and the one just left. When the hero
-/// reaches the current road's end, the next is made current, one more is laid ahead and the
-/// oldest goes.
+/// Lays the roads: the first along +z, each next one from where the hero turns at the current
+/// one's corner, in the new direction. The current road and the one just left are kept; the older
+/// one goes.
 /// </summary>
 public class SceneBuilder : MonoBehaviour
 {
@@ -45,6 +49,12 @@ public class SceneBuilder : MonoBehaviour
 		new SectionType[] { SectionType.SECTION_LOW_SLOPE, SectionType.SECTION_LOW_COMPLETE, SectionType.SECTION_LOW_COMPLETE, SectionType.SECTION_LOW_LINK },
 	};
 	private static SectionShapeType[] ROAD_BLOCK_SHAPE = { SectionShapeType.WALL, SectionShapeType.HIGH, SectionShapeType.LOW };
+	// 每种路尽头的拐角：左、右、两边
+	private static SectionType[][] ROAD_TURNS = {
+		new SectionType[] { SectionType.SECTION_NORMAL_LEFT_TURNING, SectionType.SECTION_NORMAL_RIGHT_TURNING, SectionType.SECTION_NORMAL_BOTH_TURNING },
+		new SectionType[] { SectionType.SECTION_HIGH_LEFT_TURNING, SectionType.SECTION_HIGH_RIGHT_TURNING, SectionType.SECTION_HIGH_BOTH_TURNING },
+		new SectionType[] { SectionType.SECTION_LOW_LEFT_TURNING, SectionType.SECTION_LOW_RIGHT_TURNING, SectionType.SECTION_LOW_BOTH_TURNING },
+	};
 
 	public const float COIN_DEPTH = 3f;
 	public const float ITEM_DEPTH = 12f;
@@ -56,19 +66,6 @@ public class SceneBuilder : MonoBehaviour
 		m_pIns = this;
 	}
 
-	void Update()
-	{
-		if (m_CurrentRoad == null)
-		{
-			return;
-		}
-		Vector3 rolePos = m_CurrentRoad.m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position);
-		if (rolePos.z >= m_CurrentRoad.m_Length)
-		{
-			NextRoad();
-		}
-	}
-
 	public CreateRoadInfo GetCurrentRoad()
 	{
 		return m_CurrentRoad;
@@ -76,8 +73,7 @@ public class SceneBuilder : MonoBehaviour
 
 	public void CreateFirstRoad()
 	{
-		m_CurrentRoad = CreateRoad(RoadShapeType.ROAD_WALL, Vector3.zero);
-		CreateRoad(NextShape(), RoadEnd(m_CurrentRoad));
+		m_CurrentRoad = CreateRoad(RoadShapeType.ROAD_WALL, Vector3.zero, Quaternion.identity);
 	}
 
 	public void ClearAllRoads()
@@ -90,14 +86,29 @@ public class SceneBuilder : MonoBehaviour
 		m_RoadQueue = new SceneRoadQueue();
 	}
 
-	void NextRoad()
+	/// <summary>
+	/// Whether the corner turns to that side: a zero turn position means it doesn't.
+	/// </summary>
+	public static bool CanTurn(SectionInfo turn, bool left)
 	{
+		return (left ? turn.m_leftTurnPos : turn.m_rightTurnPos) != Vector3.zero;
+	}
+
+	/// <summary>
+	/// Lays the next road from the current one's turn position on that side, turned 90° that way,
+	/// and makes it current.
+	/// </summary>
+	public CreateRoadInfo Turn(bool left)
+	{
+		Transform from = m_CurrentRoad.m_Obj.transform;
+		Vector3 turnPos = (left ? m_CurrentRoad.m_Turn.m_leftTurnPos : m_CurrentRoad.m_Turn.m_rightTurnPos) + new Vector3(0f, 0f, m_CurrentRoad.m_TurnDepth);
+		CreateRoadInfo road = CreateRoad(NextShape(), from.TransformPoint(turnPos), from.rotation * Quaternion.AngleAxis(left ? -90f : 90f, Vector3.up));
 		if (m_RoadList.IndexOf(m_CurrentRoad) > 0)
 		{
 			RemoveRoad(m_RoadList[0]);
 		}
-		m_CurrentRoad = m_RoadList[m_RoadList.IndexOf(m_CurrentRoad) + 1];
-		CreateRoad(NextShape(), RoadEnd(m_RoadList[m_RoadList.Count - 1]));
+		m_CurrentRoad = road;
+		return road;
 	}
 
 	RoadShapeType NextShape()
@@ -105,33 +116,32 @@ public class SceneBuilder : MonoBehaviour
 		return (RoadShapeType)Random.Range((int)RoadShapeType.ROAD_WALL, (int)RoadShapeType.ROAD_LOW + 1);
 	}
 
-	Vector3 RoadEnd(CreateRoadInfo road)
-	{
-		return road.m_Obj.transform.TransformPoint(new Vector3(0f, 0f, road.m_Length));
-	}
-
-	CreateRoadInfo CreateRoad(RoadShapeType shape, Vector3 start)
+	CreateRoadInfo CreateRoad(RoadShapeType shape, Vector3 start, Quaternion rotation)
 	{
 		m_RoadQueue.AddRoadNum();
 		int roadNum = m_RoadQueue.GetRoadNum();
 		CreateRoadInfo road = new CreateRoadInfo();
 		road.m_Obj = new GameObject("Road" + roadNum);
 		road.m_Obj.transform.position = start;
+		road.m_Obj.transform.rotation = rotation;
 		road.m_Info = new RoadInfo();
 		road.m_Info.m_shapeType = shape;
 
-		// 路段沿 +z 排列，路长为各路段之和
+		// 路段沿 +z 排列，最后是拐角，路长为各路段之和
 		float blockDepth = 0f;
 		SectionType[] sections = ROAD_SECTIONS[(int)shape];
-		for (int i = 0; i < sections.Length; i++)
+		for (int i = 0; i <= sections.Length; i++)
 		{
-			SectionInfo info = SectionFactory.GetSingleton().GetSectionInfo(sections[i]);
-			GameObject section = AddToRoad(road, "Prefabs/Section/" + sections[i], new Vector3(0f, 0f, road.m_Length), info.m_rotateY);
+			SectionType type = i < sections.Length ? sections[i] : ROAD_TURNS[(int)shape][Random.Range(0, 3)];
+			SectionInfo info = SectionFactory.GetSingleton().GetSectionInfo(type);
+			GameObject section = AddToRoad(road, "Prefabs/Section/" + type, new Vector3(0f, 0f, road.m_Length), info.m_rotateY);
 			section.transform.localScale = info.m_localScale;
 			if (i == 2)
 			{
 				blockDepth = road.m_Length + info.m_length / 2f;
 			}
+			road.m_Turn = info;
+			road.m_TurnDepth = road.m_Length;
 			road.m_Length += info.m_length;
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): renderers and colliders, and a ray cast against
-// collider boxes. A collider is the box of its transform's position and scale; there is no
-// other physics.
+// collider boxes. A collider is the box of its transform's position, rotation and scale; there
+// is no other physics.
 using System;
 
 namespace UnityEngine
@@ -35,7 +35,8 @@ namespace UnityEngine
                 Collider c = go.collider;
                 if (c == null || !c.enabled || !go.activeInHierarchy || ((1 << go.layer) & layerMask) == 0) continue;
                 float t;
-                if (HitBox(origin, dir, go.transform.position, go.transform.lossyScale, out t) && t <= best)
+                Quaternion toBox = Quaternion.Inverse(go.transform.rotation);
+                if (HitBox(toBox * (origin - go.transform.position), toBox * dir, go.transform.lossyScale, out t) && t <= best)
                 {
                     best = t;
                     found = true;
@@ -45,14 +46,15 @@ namespace UnityEngine
             return found;
         }
 
-        static bool HitBox(Vector3 o, Vector3 d, Vector3 center, Vector3 size, out float hit)
+        // The ray in the box's own frame, the box centred on the origin.
+        static bool HitBox(Vector3 o, Vector3 d, Vector3 size, out float hit)
         {
             float near = 0f, far = float.MaxValue;
-            float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z }, cc = { center.x, center.y, center.z };
+            float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z };
             float[] half = { Math.Abs(size.x) / 2, Math.Abs(size.y) / 2, Math.Abs(size.z) / 2 };
             for (int i = 0; i < 3; i++)
             {
-                float min = cc[i] - half[i], max = cc[i] + half[i];
+                float min = -half[i], max = half[i];
                 if (Math.Abs(dd[i]) < 1e-8f)
                 {
                     if (oo[i] < min || oo[i] > max) { hit = 0; return false; }

@@ -84,15 +84,36 @@ namespace UnityEngine
     public static class Input
     {
         internal static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        internal static bool s_Tap;
+        internal static bool s_Down, s_Held, s_Up;
         public static bool multiTouchEnabled;
+        public static Vector3 mousePosition { get; private set; }
 
         // The host presses for one frame.
         public static void PressKey(KeyCode key) { s_KeysDown.Add(key); }
-        public static void Tap() { s_Tap = true; }
+
+        // A finger: put down at a point, moved while held, lifted. A tap puts it down and lifts
+        // it in one frame.
+        public static void Press(Vector3 position)
+        {
+            mousePosition = position;
+            s_Down = s_Held = true;
+        }
+        public static void Move(Vector3 position) { mousePosition = position; }
+        public static void Release()
+        {
+            s_Held = false;
+            s_Up = true;
+        }
+        public static void Tap()
+        {
+            Press(mousePosition);
+            Release();
+        }
 
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Tap; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
     }
 
     public static class Screen

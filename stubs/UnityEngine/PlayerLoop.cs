@@ -39,7 +39,7 @@ namespace UnityEngine
             Time.time = 0f;
             Application.HasQuit = false;
             Input.s_KeysDown.Clear();
-            Input.s_Tap = false;
+            Input.s_Down = Input.s_Held = Input.s_Up = false;
         }
 
         // Takes a tree out of the scene: an asset to instantiate, never updated.
@@ -99,20 +99,28 @@ namespace UnityEngine
         {
             Time.time += Time.deltaTime;
             List<MonoBehaviour> behaviours = Live<MonoBehaviour>();
+            StartNew(behaviours);
+            Send("FixedUpdate", behaviours);
+            Send("Update", behaviours);
+            RunTimed();
+            foreach (Animation a in Live<Animation>()) if (a.enabled && !a.m_Destroyed) a.Advance(Time.deltaTime);
+            foreach (AudioSource s in Live<AudioSource>()) s.Advance(Time.deltaTime);
+            behaviours = Live<MonoBehaviour>();
+            StartNew(behaviours);
+            Send("LateUpdate", behaviours);
+            Input.s_KeysDown.Clear();
+            Input.s_Down = Input.s_Up = false;
+        }
+
+        // Start, before a script's first update, made this frame too.
+        static void StartNew(List<MonoBehaviour> behaviours)
+        {
             foreach (MonoBehaviour mb in behaviours)
             {
                 if (mb.m_Started || !mb.enabled || mb.m_Destroyed) continue;
                 mb.m_Started = true;
                 Call(mb, "Start", null);
             }
-            Send("FixedUpdate", behaviours);
-            Send("Update", behaviours);
-            RunTimed();
-            foreach (Animation a in Live<Animation>()) if (a.enabled && !a.m_Destroyed) a.Advance(Time.deltaTime);
-            foreach (AudioSource s in Live<AudioSource>()) s.Advance(Time.deltaTime);
-            Send("LateUpdate", Live<MonoBehaviour>());
-            Input.s_KeysDown.Clear();
-            Input.s_Tap = false;
         }
 
         // Frames of Time.deltaTime for that long.
