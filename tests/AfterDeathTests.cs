@@ -30,6 +30,20 @@ public class AfterDeathTests
     }
 
     [Fact]
+    public void ASwingCutShortByDeathKillsNothingAfterTheRevive()
+    {
+        using (Session s = Bought())
+        {
+            s.Redeem("REVIVE2");
+            s.Do("tap _Invoke_BeforeStartGame", "wait 0.3", "touch", "wait 0.2");
+            RoleLogic.m_pIns.BeAttack(DEATH_TYPE.BLOCK);
+            s.Do("tap ReviveTipYesBtn");
+            s.RunWhile(() => Session.At() < 30f);
+            Assert.Equal(0, GameUIController.m_pIns.m_GhostKill);
+        }
+    }
+
+    [Fact]
     public void TheTutorialRunsTheFirstRoadWithTheTeachingHero()
     {
         using (Session s = new Session())

@@ -37,6 +37,19 @@ public class CombatTests
     }
 
     [Fact]
+    public void AHurtDuringASwingLetsItKillOnceAndNoMore()
+    {
+        using (Session s = Session.Run())
+        {
+            s.Do("wait 0.4", "touch");
+            s.JumpObstacle();
+            s.RunWhile(() => Session.At() < 50f);
+            Assert.Equal(1, GameUIController.m_pIns.m_GhostKill);
+            Assert.False(RoleLogic.m_pIns.m_CurrentAnimEvent.m_bKilling);
+        }
+    }
+
+    [Fact]
     public void AKillInTheKillingWindowAddsFever()
     {
         using (Session s = Session.Menu())

@@ -33,4 +33,19 @@ public class RoleAnimEvent : MonoBehaviour
 	{
 		m_bKillingWithWave = false;
 	}
+
+	public bool IsAttacking()
+	{
+		return animation.IsPlaying("attack1") || animation.IsPlaying("attack2") || animation.IsPlaying("attack3");
+	}
+
+	// An attack cut short (by death, say) never reaches its end events: its windows end with it.
+	void LateUpdate()
+	{
+		if (!IsAttacking())
+		{
+			_event_KillEnd();
+			_event_WaveEnd();
+		}
+	}
 }

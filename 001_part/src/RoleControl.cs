@@ -124,9 +124,15 @@ public class RoleControl : MonoBehaviour
 		m_animation.Play("run");
 	}
 
+	/// <summary>
+	/// A hurt doesn't cut a swing short: the attack plays first.
+	/// </summary>
 	public void PlayHurtAnim()
 	{
-		m_animation.CrossFade("hurt");
+		if (!RoleLogic.m_pIns.m_CurrentAnimEvent.IsAttacking())
+		{
+			m_animation.CrossFade("hurt");
+		}
 	}
 
 	public void enterDeath(DEATH_TYPE type)
