@@ -109,14 +109,15 @@ public static class Host
         PlayerLoop.Frame();
     }
 
-    // A button of the scene by its name, or the one that invokes this method.
+    // A button of the scene by its name, or one that invokes this method, that a finger can tap:
+    // shown, its collider on, and no shown cover over it.
     static UIButton FindButton(string name)
     {
-        GameObject go = GameObject.Find(name);
-        if (go != null && go.GetComponent<UIButton>() != null) return go.GetComponent<UIButton>();
         foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
         {
-            if (b.methodToInvoke == name) return b;
+            GameObject cover;
+            bool covered = Scene.Covers.TryGetValue(b.name, out cover) && cover.activeInHierarchy;
+            if ((b.name == name || b.methodToInvoke == name) && (b.renderer == null || b.renderer.enabled) && (b.gameObject.collider == null || b.gameObject.collider.enabled) && !covered) return b;
         }
         return null;
     }

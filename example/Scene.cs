@@ -43,6 +43,9 @@ public static class Scene
         { "RedeemSuccessTip", "RedeemTip" }, { "RedeemFailNoNetTip", "RedeemTip" },
         { "RedeemFailUselessTip", "RedeemTip" }, { "CDKey", "RedeemGiftTip" } };
 
+    // The buttons that a cover lies over while it is shown, by name.
+    public static Dictionary<string, GameObject> Covers = new Dictionary<string, GameObject>();
+
     public static GameObject Make(string name, Transform parent, params Type[] components)
     {
         GameObject go = new GameObject(name);
@@ -244,21 +247,35 @@ public static class Scene
         ui.m_SensitivityBar.methodToInvoke = "_invoke_Sensitivity";
         foreach (string panel in Panels) Make(panel, ui.m_PanelManager.transform);
 
-        // A button for each method the menus invoke.
+        // The hero panel's unlock and active buttons invoke their hero's methods; a button for
+        // each other method the menus invoke. The fever bar's cover lies over the invincible one.
+        List<string> bound = new List<string>();
+        for (int i = 0; i < 6; i++)
+        {
+            bound.Add(Bind(ui.m_BtnHeroUnlock[i], ui, "_invoke_role" + (i + 1) + "_unlock"));
+            bound.Add(Bind(ui.m_BtnHeroActive[i], ui, "_invoke_role" + (i + 1) + "_active"));
+        }
         GameObject buttons = Make("Buttons", uiRoot.transform);
         foreach (MethodInfo m in typeof(GameUIController).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
         {
-            if (!m.Name.StartsWith("_invoke_", StringComparison.OrdinalIgnoreCase) || m.GetParameters().Length > 0) continue;
-            UIButton b = Add<UIButton>(m.Name, buttons.transform);
-            b.scriptWithMethodToInvoke = ui;
-            b.methodToInvoke = m.Name;
+            if (!m.Name.StartsWith("_invoke_", StringComparison.OrdinalIgnoreCase) || m.GetParameters().Length > 0 || bound.Contains(m.Name)) continue;
+            Bind(Make(m.Name, buttons.transform), ui, m.Name);
         }
+        Covers = new Dictionary<string, GameObject> { { "_invoke_Invincible", ui.m_BtnDisable } };
 
         Add<UI_SlotMachine>("UI_SlotMachine", uiRoot.transform);
         Clips(Add<UI_RotateGear>("UI_RotateGear", uiRoot.transform).gameObject, "Rotate");
         CoinAnim coinAnim = Add<CoinAnim>("CoinAnim", uiRoot.transform);
         coinAnim.m_CoinAnimArray = new Animation[6];
         for (int i = 0; i < 6; i++) coinAnim.m_CoinAnimArray[i] = Clips(Make("CoinAnim" + i, coinAnim.transform), "Coin");
+    }
+
+    static string Bind(GameObject go, GameUIController ui, string method)
+    {
+        UIButton b = go.AddComponent<UIButton>();
+        b.scriptWithMethodToInvoke = ui;
+        b.methodToInvoke = method;
+        return method;
     }
 
     static object UIPart(string name, Type type, GameObject uiRoot, Dictionary<string, GameObject> made)

@@ -113,6 +113,8 @@ public class CombatTests
         using (Session s = Session.Run())
         {
             GameUIController ui = GameUIController.m_pIns;
+            Assert.Contains("no button _invoke_Invincible", s.Do("tap _invoke_Invincible", "show"));
+            Assert.False(RoleControl.m_pIns.m_bDash);
             RoleLogic.m_pIns.SetFeverValue(Common.MAX_FEVER + 50);
             Assert.Contains("fever=1 ", s.Do("show"));
             Assert.False(ui.m_BtnDisable.activeSelf);

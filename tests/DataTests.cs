@@ -63,10 +63,12 @@ public class DataTests
         {
             GameUIController ui = GameUIController.m_pIns;
             Assert.Contains("open NotEnoughJewelsTip", s.Do("tap _invoke_role3_unlock", "show"));
+            Assert.Contains("no button _invoke_role3_active", s.Do("tap _invoke_NotEnoughJewels_No", "tap _invoke_role3_active"));
             Assert.Contains("open NeedUnlockHeroTip", s.Do("tap _invoke_NotEnoughJewels_No", "tap _invoke_role4_skill1", "show"));
             s.Redeem("RICH");
             Assert.Contains("play UnlockHero", s.Do("tap _invoke_HeroStillLocked_Yes", "tap _invoke_MainToShop_Role", "tap _invoke_role3_unlock"));
             Assert.Equal("ROLE3(Clone)", RoleLogic.m_pIns.m_CurrentModel.name);
+            Assert.Contains("no button _invoke_role3_unlock", s.Do("tap _invoke_role3_unlock"));
             Assert.Equal(10000 - Common.HERO_UNLOCK_PRICE[2], ui.TotalJewel);
 
             s.Do("tap _invoke_role2_active");
