@@ -166,7 +166,7 @@ public static class Host
         {
             bool left = SceneBuilder.CanTurn(road.m_Turn, true), right = SceneBuilder.CanTurn(road.m_Turn, false);
             sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "road {0} at={1:0.##} obstacle={2:0.##} turn={3} window={4:0.##}-{5:0.##}",
-                road.m_Obj.name, road.m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position).z, road.m_Block.m_Depth,
+                road.m_Obj.name, RoleControl.m_pIns.RoadDepth(), road.m_Block.m_Depth,
                 left && right ? "both" : left ? "left" : "right", road.m_TurnDepth + road.m_Turn.m_turnMin.z, road.m_TurnDepth + road.m_Turn.m_turnMax.z));
         }
         int hp = 0;

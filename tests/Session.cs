@@ -40,7 +40,7 @@ public sealed class Session : IDisposable
     // The hero's z on its current road.
     public static float At()
     {
-        return SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position).z;
+        return RoleControl.m_pIns.RoadDepth();
     }
 
     // Runs frames while the condition holds and the hero lives.

@@ -41,7 +41,7 @@ public class RoleControl : MonoBehaviour
 		GameUIController.m_pIns.m_Distance += step;
 		GameUIController.m_pIns.UpdateGameNumberDisplay();
 
-		float depth = road.m_Obj.transform.InverseTransformPoint(transform.position).z;
+		float depth = RoadDepth();
 		if (road.m_ItemObj != null && depth >= road.m_ItemDepth)
 		{
 			GameObject.Destroy(road.m_ItemObj);
@@ -80,6 +80,14 @@ public class RoleControl : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The hero's z on the current road.
+	/// </summary>
+	public float RoadDepth()
+	{
+		return SceneBuilder.m_pIns.GetCurrentRoad().m_Obj.transform.InverseTransformPoint(transform.position).z;
+	}
+
 	public bool IsInAir()
 	{
 		return m_JumpTimer > 0f;
@@ -103,7 +111,7 @@ public class RoleControl : MonoBehaviour
 	public void Turn(bool left)
 	{
 		CreateRoadInfo road = SceneBuilder.m_pIns.GetCurrentRoad();
-		float corner = road.m_Obj.transform.InverseTransformPoint(transform.position).z - road.m_TurnDepth;
+		float corner = RoadDepth() - road.m_TurnDepth;
 		if (corner >= road.m_Turn.m_turnMin.z && corner <= road.m_Turn.m_turnMax.z && SceneBuilder.CanTurn(road.m_Turn, left))
 		{
 			TurnTo(left);

@@ -140,8 +140,11 @@ public class SceneBuilder : MonoBehaviour
 			{
 				blockDepth = road.m_Length + info.m_length / 2f;
 			}
-			road.m_Turn = info;
-			road.m_TurnDepth = road.m_Length;
+			if (i == sections.Length)
+			{
+				road.m_Turn = info;
+				road.m_TurnDepth = road.m_Length;
+			}
 			road.m_Length += info.m_length;
 		}
 

@@ -60,7 +60,7 @@ public class TouchScreenInput : MonoBehaviour
 		}
 	}
 
-	public float SwipeLength()
+	float SwipeLength()
 	{
 		return SWIPE_LENGTH_MAX - (SWIPE_LENGTH_MAX - SWIPE_LENGTH_MIN) * GameUIController.m_pIns.m_SensitivityRate;
 	}

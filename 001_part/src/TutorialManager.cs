@@ -44,7 +44,7 @@ public class TutorialManager : MonoBehaviour
 			GameUIController.m_pIns.BringInPanel("InitPanel");
 			return;
 		}
-		float depth = road.m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position).z;
+		float depth = RoleControl.m_pIns.RoadDepth();
 		if (!m_bUpTipShown && depth >= road.m_Block.m_Depth - TIP_DISTANCE)
 		{
 			m_bUpTipShown = true;
