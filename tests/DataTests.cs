@@ -114,7 +114,9 @@ public class DataTests
     {
         using (Session s = Session.Menu())
         {
-            s.Do("tap _invoke_Option", "tap _invoke_DisableMusic", "tap _invoke_DisableSound", "type m_SensitivityBar 0.8", "key Escape");
+            // The music that plays goes on, unheard and then heard again, and isn't restarted.
+            Assert.DoesNotContain("play Music", s.Do("tap _invoke_Option", "tap _invoke_DisableMusic", "tap _invoke_EnableMusic"));
+            s.Do("tap _invoke_DisableMusic", "tap _invoke_DisableSound", "type m_SensitivityBar 0.8", "key Escape");
             s.Restart();
             string second = s.Do("wait 1", "show", "tap _Invoke_BeforeStartGame", "wait 0.5");
             Assert.StartsWith("panel InitPanel", second);

@@ -39,9 +39,9 @@ public class AudioManager : MonoBehaviour
             return;
         }
         m_MusicSource.volume = m_MusicVolume;
-        // Raising the volume above 0.1 calls Play, which resumes a paused track or restarts a
-        // stopped one.
-        if (volume > 0.1f)
+        // Raising the volume above 0.1 restarts a stopped track; a playing one goes on, and one
+        // paused by SetPause stays paused.
+        if (volume > 0.1f && m_bEnablePlay && !m_MusicSource.isPlaying)
         {
             m_MusicSource.Play();
         }
