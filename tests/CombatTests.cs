@@ -33,6 +33,14 @@ public class CombatTests
             Assert.NotNull(GameObject.Find("EffectPick(Clone)"));
             Assert.Equal(1, GameUIController.m_pIns.m_GhostKill);
             Assert.Contains("fever=0 ", s.Do("show"));
+
+            // A monster the hero has passed is behind it, out of the swing's reach.
+            s.JumpObstacle();
+            MonsterControl passed = Next();
+            s.RunWhile(() => passed.RoleDistance() > -0.5f);
+            Assert.DoesNotContain("play Hit", s.Do("touch", "wait 1"));
+            Assert.NotEqual(MonsterControl.MonsterState.DEAD, passed.m_monsterState);
+            Assert.Equal(1, GameUIController.m_pIns.m_GhostKill);
         }
     }
 
@@ -115,6 +123,8 @@ public class CombatTests
             GameUIController ui = GameUIController.m_pIns;
             Assert.Contains("no button _invoke_Invincible", s.Do("tap _invoke_Invincible", "show"));
             Assert.False(RoleControl.m_pIns.m_bDash);
+            MonsterControl passed = Next();
+            s.RunWhile(() => passed.RoleDistance() > -0.5f);
             RoleLogic.m_pIns.SetFeverValue(Common.MAX_FEVER + 50);
             Assert.Contains("fever=1 ", s.Do("show"));
             Assert.False(ui.m_BtnDisable.activeSelf);
@@ -123,6 +133,7 @@ public class CombatTests
             Assert.False(Shadow.m_pIns.renderer.enabled);
             s.Do("wait 3.5");
             Assert.True(ui.m_GhostKill >= 2);
+            Assert.NotEqual(MonsterControl.MonsterState.DEAD, passed.m_monsterState);
             Assert.Contains("fever=0 ", s.Do("show"));
             Assert.True(ui.m_Distance > 40f);
             Assert.False(RoleControl.m_pIns.m_bDead);

@@ -1122,7 +1122,7 @@ public partial class GameUIController : MonoBehaviour {
                     RealDeath();
                 }
             } else {
-                if (TotalMoney > GetResurrectPrice()) {
+                if (TotalMoney >= GetResurrectPrice()) {
                     Invoke("ShowResurrectTip", 0.8f);
                 } else {
                     RealDeath();
@@ -2146,6 +2146,10 @@ public partial class GameUIController : MonoBehaviour {
         if (m_ActiveBilling && !m_ReliveWithGold) {
             IAP_Purchase(3);
         } else {
+            if (TotalMoney < GetResurrectPrice()) {
+                NotEnoughCoinsTip.SetActive(true);
+                return;
+            }
             TotalMoney -= GetResurrectPrice();
             UpdateMoneyDisplay();
             m_CurrentResurrectTime++;

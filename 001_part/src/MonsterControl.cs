@@ -72,7 +72,7 @@ public class MonsterControl : MonoBehaviour
         }
 
         // A dash kills anything within 5 units ahead and adds no fever, unlike the other kills.
-        if (RoleDistance() < 5.0f && m_monsterState != MonsterState.DEAD )
+        if (RoleDistance() < 5.0f && RoleDistance() > 0 && m_monsterState != MonsterState.DEAD )
         {
             if (RoleControl.m_pIns.m_bDash)//冲刺状态攻击怪物
             {
@@ -81,7 +81,7 @@ public class MonsterControl : MonoBehaviour
             }
         }
 
-        if (RoleDistance() < 7.0f && m_monsterState != MonsterState.DEAD)
+        if (RoleDistance() < 7.0f && RoleDistance() > 0 && m_monsterState != MonsterState.DEAD)
         {
             if (RoleLogic.m_pIns.m_CurrentAnimEvent.m_bKilling)
             {

@@ -124,7 +124,8 @@ namespace UnityEngine
     public static class Application
     {
         public static bool HasQuit { get; internal set; }
-        public static void Quit() { HasQuit = true; }
+        // Quitting destroys the scene: each live script gets OnDestroy.
+        public static void Quit() { HasQuit = true; PlayerLoop.Broadcast("OnDestroy", null); }
         public static void OpenURL(string url) { Console.WriteLine("open " + url); }
     }
 
