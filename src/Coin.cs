@@ -87,9 +87,9 @@ public class Coin : MonoBehaviour
             // space.
             Vector3 ePos = Vector3.up;
 
-            Vector3 Magic = ePos - tPos;
+            Vector3 toTarget = ePos - tPos;
 
-            Vector3 cResult= Magic.normalized;
+            Vector3 cResult= toTarget.normalized;
 
             Vector3 iPos = transform.localPosition;
 

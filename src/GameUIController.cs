@@ -211,7 +211,7 @@ public partial class GameUIController : MonoBehaviour {
 	}
 
 
-	IEnumerator ShowReviveItemTipCoroutinue()
+	IEnumerator ShowReviveItemTipCoroutine()
 	{
 		ShowReviveItemTip();
 		yield return null;
@@ -241,7 +241,7 @@ public partial class GameUIController : MonoBehaviour {
 		Debug.LogError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!! " + k_cnt);
 		if(k_cnt == 0)
 		{
-			BringIiFinishPanel();
+			BringInFinishPanel();
 			isGameFinish = true;
 			_invoke_PurchaseFreeGift();
 			return;
@@ -1011,7 +1011,7 @@ public partial class GameUIController : MonoBehaviour {
         m_StatsGhostKill.Text = "" + m_GhostKill;
         m_FinishGhostKill.Text = "" + m_GhostKill;
 
-        int coinTotal = 0;
+        int totalScore = 0;
         int jewels = m_JewelNum;
         if (m_BuffDoubleCoins) {
             itemCoins = m_CoinNum * 2;
@@ -1022,24 +1022,24 @@ public partial class GameUIController : MonoBehaviour {
         m_StatsCoinNumText.Text = "" + itemCoins;
         m_FinishCoinNumText.Text = "" + itemCoins;
 
-        coinTotal = (int)(distance * SCORE_AFFECT_DIS + itemCoins * SCORE_AFFECT_COINS + m_GhostKill * SCORE_AFFECT_GHOST);
+        totalScore = (int)(distance * SCORE_AFFECT_DIS + itemCoins * SCORE_AFFECT_COINS + m_GhostKill * SCORE_AFFECT_GHOST);
 
-        m_StatsTotalScore.Text = "" + coinTotal;
-        m_FinishTotalScore.Text = "" + coinTotal;
-        m_ScoreText.Text = "" + coinTotal;
+        m_StatsTotalScore.Text = "" + totalScore;
+        m_FinishTotalScore.Text = "" + totalScore;
+        m_ScoreText.Text = "" + totalScore;
 
         //highscore
         if ("MainPanel" == m_PanelManager.CurrentPanel.name)
         {
             if (m_SingleHighscore > 0) {
-                if (m_lastScore <= m_SingleHighscore && coinTotal > m_SingleHighscore) {
+                if (m_lastScore <= m_SingleHighscore && totalScore > m_SingleHighscore) {
                     SoundController.m_pIns.PlaySoundByName("Highscore");
                     m_GameNewRecord.animation.Play();
-                    Debug.Log("highscore: last" + m_lastScore + "  this:" + coinTotal);
+                    Debug.Log("highscore: last" + m_lastScore + "  this:" + totalScore);
                 }
             }
         }
-        m_lastScore = coinTotal;
+        m_lastScore = totalScore;
 
         if (SubmitToRecord) {
             TotalMoney += itemCoins;
@@ -1053,8 +1053,8 @@ public partial class GameUIController : MonoBehaviour {
 
             m_FinishNewRecord.renderer.enabled = false;
 
-            if (coinTotal > m_SingleHighscore) {
-                m_SingleHighscore = coinTotal;
+            if (totalScore > m_SingleHighscore) {
+                m_SingleHighscore = totalScore;
                 m_SingleHighscoreText.Text = "" + m_SingleHighscore;
                 m_FinishNewRecord.renderer.enabled = true;
             }
@@ -1117,7 +1117,7 @@ public partial class GameUIController : MonoBehaviour {
                 Debug.LogError("Bouty the game??????????????????::::" + boughtGame);
                 if (boughtGame == 1) {
                     Debug.LogError("Time1 = " + Time.timeSinceLevelLoad);
-                    StartCoroutine(ShowReviveItemTipCoroutinue());
+                    StartCoroutine(ShowReviveItemTipCoroutine());
                 } else {
                     RealDeath();
                 }
@@ -1216,13 +1216,13 @@ public partial class GameUIController : MonoBehaviour {
 
     bool reviveGiftTipShow = false;
 
-    public void BringIiFinishPanel() {
+    public void BringInFinishPanel() {
         BringInPanel("FinishPanel");
         ChangeGearIcon("Menu");
     }
 
     public void JudgeFinishPanel() {
-        BringIiFinishPanel();
+        BringInFinishPanel();
         int		k_cnt =  DataEncry.PrefsIntGet("PLAY_GAME_COUNT", 0);
         Debug.LogError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!! " + k_cnt);
         DataEncry.PrefsIntSet("PLAY_GAME_COUNT", k_cnt + 1);
@@ -2419,7 +2419,7 @@ public partial class GameUIController : MonoBehaviour {
         Reset();
 
         if (isGameFinish) {
-            BringIiFinishPanel();
+            BringInFinishPanel();
             isGameFinish = false;
         }
     }
@@ -2440,7 +2440,7 @@ public partial class GameUIController : MonoBehaviour {
 
     void _invoke_BuyIAP_FreeGift_No() {
         _invoke_CloseIAPPurchaseTips();
-        BringIiFinishPanel();
+        BringInFinishPanel();
     }
 
     void _invoke_BuyIAP_FreeGift_Yes() {
@@ -2448,7 +2448,7 @@ public partial class GameUIController : MonoBehaviour {
         FreeGiftSuccess();
 
         UpdateItemCanBuyNum();
-        BringIiFinishPanel();
+        BringInFinishPanel();
     }
 
     void FreeGiftSuccess() {
@@ -2476,7 +2476,7 @@ public partial class GameUIController : MonoBehaviour {
 
     void _invoke_BuyIAP_ItemGift_No() {
         _invoke_CloseIAPPurchaseTips();
-        BringIiFinishPanel();
+        BringInFinishPanel();
     }
 
     void _invoke_BuyIAP_ItemGift_Yes() {
@@ -2500,7 +2500,7 @@ public partial class GameUIController : MonoBehaviour {
     void ItemGiftFailed(params string[] strs) {
         Debug.LogError("ItemGiftFailed:" + strs);
         Reset();
-        BringIiFinishPanel();
+        BringInFinishPanel();
     }
 
     void _invoke_PurchaseReviveGift() {
@@ -2762,7 +2762,7 @@ public partial class GameUIController : MonoBehaviour {
         }
 
         if (isGameFinish) {
-            BringIiFinishPanel();
+            BringInFinishPanel();
             isGameFinish = false;
         } else if (m_PauseGame) {
             PauseGame(false);

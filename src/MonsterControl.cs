@@ -64,7 +64,7 @@ public class MonsterControl : MonoBehaviour
         }
 
         CreateRoadInfo currRoad = SceneBuilder.m_pIns.GetCurrentRoad();
-        // Monsters act only while the hero is on their road piece; SetRoadtObject must be called
+        // Monsters act only while the hero is on their road piece; SetRoadObject must be called
         // before the first LateUpdate.
         if (m_roadObj.name != currRoad.m_Obj.name)
         {
@@ -186,7 +186,7 @@ public class MonsterControl : MonoBehaviour
         return false;
     }
 
-    public void SetRoadtObject(GameObject obj)
+    public void SetRoadObject(GameObject obj)
     {
         m_roadObj = obj;
     }
@@ -238,7 +238,7 @@ public class MonsterControl : MonoBehaviour
         Vector3 rolePos = roadTransform.InverseTransformPoint(RoleControl.m_pIns.transform.position);
         Vector3 monsPos = roadTransform.InverseTransformPoint(gameObject.transform.position);
         Debug.Log("rolePos  " + rolePos.z + "MonPos  " + monsPos.z);
-        TouchScreenInput.ttt = "" + rolePos.z + "  " + monsPos.z;
+        TouchScreenInput.debugText = "" + rolePos.z + "  " + monsPos.z;
         return monsPos.z - rolePos.z;
     }
     public bool CanbeAttack()

@@ -116,7 +116,7 @@ public class MonsterManager : MonoBehaviour {
             MonsterControl m_monsCont = (MonsterControl)m_MonsterObj.GetComponentInChildren(typeof(MonsterControl));
             if (null != m_monsCont)
             {
-                m_monsCont.SetRoadtObject(road);
+                m_monsCont.SetRoadObject(road);
             }
             // The index suffix keeps names unique on one road, for example "Mons_Road3 _ 2".
             m_MonsterObj.name = "Mons_" + road.name + " _ " + i;
@@ -188,7 +188,7 @@ public class MonsterManager : MonoBehaviour {
             MonsterControl m_monsCont = (MonsterControl)m_MonsterObj.GetComponentInChildren(typeof(MonsterControl));
             if (null != m_monsCont)
             {
-                m_monsCont.SetRoadtObject(road);
+                m_monsCont.SetRoadObject(road);
             }
             m_MonsterObj.name = "Mons_" + road.name + " _ " + i;
 

@@ -9,7 +9,7 @@ public class TouchScreenInput : MonoBehaviour
 {
 	public static TouchScreenInput m_pIns = null;
 	public static int attNum;
-	public static string ttt = string.Empty;
+	public static string debugText = string.Empty;
 	public bool m_bStart;
 
 	// 滑动的长度（像素），灵敏度为 0 时最长，为 1 时最短
