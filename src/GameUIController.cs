@@ -353,13 +353,13 @@ public partial class GameUIController : MonoBehaviour {
 
     public void UpdateItemCanBuyNum() {
         int canBuyNum = 0;
-        for (int a = 0; a < 5; ++a) {
+        for (int a = Common.ITEM_START; a <= Common.ITEM_END; ++a) {
             int level = DataEncry.PrefsIntGet(Common.ITEM_KEY_NAME[a], Common.ProfileZero);
             if (a == (int)Item_Type.Item_Spin) {
-                if (level == 5) {
+                if (level == Common.ITEM_SPIN_MAX_LEVEL) {
                     continue;
                 }
-            } else if (level == 10) {
+            } else if (level == Common.ITEM_MAX_LEVEL) {
                 continue;
             }
             int price = Common.GetItemPrice((Item_Type)a, level);
@@ -391,7 +391,7 @@ public partial class GameUIController : MonoBehaviour {
                     canBuyNum++;
                 }
             } else {
-                for (int b = 0; b < 3; ++b) {
+                for (int b = 0; b < Common.SKILL_MAX; ++b) {
                     string Role_Level_Name = "ROLE" + a + Common.SkillName[b];
                     int level = DataEncry.PrefsIntGet(Role_Level_Name, Common.ProfileZero);
                     if (level == Common.ProfileZero) {
@@ -522,7 +522,7 @@ public partial class GameUIController : MonoBehaviour {
         InitCanUseItem();
 
         for (int a = 1; a <= m_BtnHeroUnlock.Length; ++a) {
-            for (int b = 1; b <= 3; ++b) {
+            for (int b = 1; b <= Common.SKILL_MAX; ++b) {
                 DisplaySkillItem((RoleType)a, (RoleSkill)b);
             }
         }
@@ -1165,8 +1165,7 @@ public partial class GameUIController : MonoBehaviour {
     bool m_CanTouchGearInGame = true;
 
     int GetResurrectPrice() {
-        int price = (int)(Common.RESURRECT_PRICE_BASE * Mathf.Pow(Common.RESURRECT_PRICE_EX, m_CurrentResurrectTime));
-        return price;
+        return (int)(Common.RESURRECT_PRICE_BASE * Mathf.Pow(Common.RESURRECT_PRICE_EX, m_CurrentResurrectTime));
     }
 
     public void ShowResurrectTip() {
@@ -1696,8 +1695,7 @@ public partial class GameUIController : MonoBehaviour {
     }
 
     public void UpgradeSkill(RoleType role, RoleSkill skill) {
-        string roleName = string.Empty;
-        roleName = HeroValueArr[(int)role - 1];
+        string roleName = HeroValueArr[(int)role - 1];
 
         if (!UnlockRoleFlag[(int)role - 1]) {
             NeedUnlockHeroTip.SetActive(true);
@@ -1781,10 +1779,10 @@ public partial class GameUIController : MonoBehaviour {
         int nUIPointIndex = (nRoleType - 1) * Common.SKILL_MAX + nRoleSkillType;
         if (curLv < Common.SKILL_MAX) {
             m_RolePrice[nUIPointIndex].Text = "" + price;
-            m_SkillMax[(nRoleType - 1) * 3 + nRoleSkillType].renderer.enabled = false;
+            m_SkillMax[nUIPointIndex].renderer.enabled = false;
         } else {
             m_RolePrice[nUIPointIndex].Text = string.Empty;
-            m_SkillMax[(nRoleType - 1) * 3 + nRoleSkillType].renderer.enabled = true;
+            m_SkillMax[nUIPointIndex].renderer.enabled = true;
         }
     }
 
@@ -1881,8 +1879,7 @@ public partial class GameUIController : MonoBehaviour {
     }
 
     public void UnlockRole(int index) {
-        bool bValid = false;
-        bValid = true;
+        bool bValid = true;
 
         if (UnlockRoleFlag[index]) {
             bValid = false;//already unlocked
@@ -2920,7 +2917,7 @@ public partial class GameUIController : MonoBehaviour {
 
         int musicOption = DataEncry.PrefsIntGet("SETTING_MUSIC", Common.ProfileTrue);
         AudioManager.m_pIns.UpdateMusicVolume(musicOption);
-        if (musicOption == 1) {
+        if (musicOption == Common.ProfileTrue) {
             m_MusicOn.SetState(0);
             m_MusicOff.SetState(1);
         } else {
@@ -2930,7 +2927,7 @@ public partial class GameUIController : MonoBehaviour {
         
         int soundOption = DataEncry.PrefsIntGet("SETTING_SOUND", Common.ProfileTrue);
         AudioManager.m_pIns.UpdateSoundVolume(soundOption);
-        if (soundOption == 1) {
+        if (soundOption == Common.ProfileTrue) {
             m_SoundOn.SetState(0);
             m_SoundOff.SetState(1);
         } else {
@@ -2939,7 +2936,7 @@ public partial class GameUIController : MonoBehaviour {
         }
 
         int tutorialOption = DataEncry.PrefsIntGet("SETTING_TUTORIAL", Common.ProfileTrue);
-        if (tutorialOption == 1) {
+        if (tutorialOption == Common.ProfileTrue) {
             m_TutorialOn.SetState(0);
             m_TutorialOff.SetState(1);
             TutorialManager.m_pIns.m_Enable = true;
@@ -2962,35 +2959,35 @@ public partial class GameUIController : MonoBehaviour {
 
     public void _invoke_EnableMusic() {
         print("_invoke_EnableMusic: ");
-        DataEncry.PrefsIntSet("SETTING_MUSIC", 1);
+        DataEncry.PrefsIntSet("SETTING_MUSIC", Common.ProfileTrue);
         AudioManager.m_pIns.UpdateMusicVolume(1f);
     }
 
     public void _invoke_DisableMusic() {
         print("_invoke_DisableMusic: ");
-        DataEncry.PrefsIntSet("SETTING_MUSIC", 0);
+        DataEncry.PrefsIntSet("SETTING_MUSIC", Common.ProfileFalse);
         AudioManager.m_pIns.UpdateMusicVolume(0f);
     }
 
     public void _invoke_EnableSound() {
-        DataEncry.PrefsIntSet("SETTING_SOUND", 1);
+        DataEncry.PrefsIntSet("SETTING_SOUND", Common.ProfileTrue);
         AudioManager.m_pIns.UpdateSoundVolume(1f);
     }
 
     public void _invoke_DisableSound() {
-        DataEncry.PrefsIntSet("SETTING_SOUND", 0);
+        DataEncry.PrefsIntSet("SETTING_SOUND", Common.ProfileFalse);
         AudioManager.m_pIns.UpdateSoundVolume(0f);
     }
 
     public void _invoke_EnableTutorial() {
-        DataEncry.PrefsIntSet("SETTING_TUTORIAL", 1);
+        DataEncry.PrefsIntSet("SETTING_TUTORIAL", Common.ProfileTrue);
         TutorialManager.m_pIns.m_Enable = true;
         m_TutorialOn.SetState(0);
         m_TutorialOff.SetState(1);
     }
 
     public void _invoke_DisableTutorial() {
-        DataEncry.PrefsIntSet("SETTING_TUTORIAL", 0);
+        DataEncry.PrefsIntSet("SETTING_TUTORIAL", Common.ProfileFalse);
         TutorialManager.m_pIns.m_Enable = false;
         m_TutorialOn.SetState(1);
         m_TutorialOff.SetState(0);

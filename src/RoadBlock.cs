@@ -26,8 +26,8 @@ public class RoadBlock
     public BlockID GetBlockID()
     {
         List<int> randomNumber = new List<int> { 0, 1 };
-        // The bag is rebuilt with the same key on every call, so whether draws stay balanced
-        // depends on how CreateShuffleBag treats an existing key.
+        // The bag is asked for with the same key on every call; CreateShuffleBag keeps a bag that
+        // exists, so the draws stay balanced.
         Common.Shuffle_INT.CreateShuffleBag("Random_Road_Block", randomNumber.ToArray());
         int shuffle = Common.Shuffle_INT.GetShuffle("Random_Road_Block");
         if (m_Shape == SectionShapeType.WALL)

@@ -329,7 +329,7 @@ public class RoleLogic : MonoBehaviour
 	private void UpdateFeverDisplay()
 	{
 		// Example: fever 30 with a maximum of 120 gives a ratio of 0.25.
-		float m_ratio = (float)m_Fever / (float)Common.MAX_FEVER;
+		float m_ratio = (float)m_Fever / Common.MAX_FEVER;
 		GameUIController.m_pIns.UpdateFeverRatio(m_ratio);
 	}
 

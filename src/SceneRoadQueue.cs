@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Only the road counter is read or written here; the shape queue, shape count and difficulty are
-/// held but not used by the methods shown.
+/// Only the road counter is read or written; the shape queue, shape count and difficulty are held
+/// but not used.
 /// </summary>
 public class SceneRoadQueue 
 {

@@ -22,11 +22,9 @@ public class Shadow : MonoBehaviour {
         Layer_Mask = ~Layer_Mask;
         if (Physics.Raycast(m_Pos, -Vector3.up, out hitInfo,100.0f, Layer_Mask))
         {
-            Vector3 m_ShadowPos = transform.position;
             // The 0.1 lift keeps the shadow from flickering into the ground. If nothing is hit
             // within 100 units, the shadow stays where it was.
-            m_ShadowPos = hitInfo.point + new Vector3(0, 0.1f, 0);
-            transform.position = m_ShadowPos;
+            transform.position = hitInfo.point + new Vector3(0, 0.1f, 0);
         }
 
 	}
